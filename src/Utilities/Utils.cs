@@ -1,0 +1,204 @@
+using RenteVik.MVVM.Model;
+using System;
+using System.Configuration;
+using System.Diagnostics;
+using System.IO;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+
+namespace RenteVik.Utilities
+{
+    class Utils
+    {
+        const string OPENSSL_FOLDER_NAME = "openssl";
+    	const string OPENSSL_EXE_NAME = "openssl.exe";
+    	const string OPENSSL_INI_FILE_NAME = "openssl.ini";
+        const string OPENSSL_CNF_FILE_NAME = "openssl.cnf";
+
+        public static string GetBaseConfigurationFullPath()
+        {
+            return Path.Combine(Global.pathToFile, ConfigurationManager.AppSettings.Get("BaseconfigurationfolderName"));
+        }
+
+        public static DirectoryInfo GetBaseConfigurationDirectory()
+        {
+            return new DirectoryInfo(Path.Combine(Global.pathToFile, ConfigurationManager.AppSettings.Get("BaseconfigurationfolderName")));
+        }
+
+        public static string GetProfileDirectoryPath()
+        {
+            return Path.Combine(Global.pathToFile, Global.profilePath);
+        }
+
+        public static string GetApplicationPath()
+        {
+            return AppContext.BaseDirectory;
+        }
+
+        public static Boolean RunCommands(String cd, String item1, String item2)
+        {
+            bool ret = false;
+    	    Log.Info("Processing commands, CD: " + cd);
+    	    Log.Info("Exe path: " + item1);
+    	    Log.Info("Arguments: " + item2);
+    	    var error = true;
+            try
+            {
+                using (var p = new Process())
+                {    
+                    p.StartInfo.FileName = item1;
+                    p.StartInfo.WorkingDirectory = cd;
+                    p.StartInfo.Arguments = item2;
+                    p.StartInfo.UseShellExecute = false;
+                    p.StartInfo.RedirectStandardOutput = true;
+                    p.StartInfo.RedirectStandardError = true;
+                    p.StartInfo.CreateNoWindow = true;
+                    p.StartInfo.Verb = "runas";
+
+                    p.Start();
+
+                    while(!p.StandardOutput.EndOfStream)
+                    {
+                        string s = p.StandardOutput.ReadLine();
+                        Console.WriteLine(s);
+    					Log.Info("Response: " + s);
+                    }
+
+                    p.Close();
+                }
+            }
+            catch (Exception exception)
+            {
+                error = false;
+                Log.WriteExceptionLog("Exception :" + exception.Message);
+            }
+            ret = error;
+            return ret;
+        }
+
+        public enum StringValidationReturnTypes
+        {
+            VALID_STRING,
+            EMPTY_STRING,
+            LESS_THAN_MINIMUM,
+            MORE_THAN_MAXIMUM,
+        };
+
+        public static StringValidationReturnTypes  ValidateStringForMinMax(string inputString, int minCharacters = 0, int maxCharacters = 99999)
+        {
+            inputString = inputString.Trim();
+            if (inputString.Length == 0)
+            {
+                return StringValidationReturnTypes.EMPTY_STRING;    
+            }
+
+            if (inputString.Length < minCharacters)
+            {
+                return StringValidationReturnTypes.LESS_THAN_MINIMUM;
+            }
+            if (inputString.Length > maxCharacters)
+            {
+                return StringValidationReturnTypes.MORE_THAN_MAXIMUM;
+            }
+
+            return StringValidationReturnTypes.VALID_STRING;
+        }
+
+        #region "High Level Functions"
+
+        public static void ShowLabel(Label lblWarning, string warningMsgIndex, SolidColorBrush brushColor)
+        {
+            lblWarning.Content = Global.rmLookup.GetString(warningMsgIndex);
+            lblWarning.Foreground = brushColor;
+            lblWarning.Visibility = Visibility.Visible;
+        }
+
+        public static bool BrowseFile(string FileTypes, int FileSize, out string FullFilePath)
+        {
+            string error = "";
+            var openFiledlg = new Microsoft.Win32.OpenFileDialog();
+            openFiledlg.Reset();
+
+            openFiledlg.Filter = FileTypes;
+            if (FileSize > 0)
+            {
+                error = "File size exceeds its maximum allowed size of " + FileSize+" bytes";
+                openFiledlg.FileOk += new System.ComponentModel.CancelEventHandler((object s, System.ComponentModel.CancelEventArgs ev) =>
+                    {
+                        string extn = Path.GetExtension(openFiledlg.FileName);
+                        long size = new FileInfo(openFiledlg.FileName).Length;
+
+                        if (extn != ".pem")
+                        {
+                            MessageBox.Show("Select a valid PEM file.", Global.APPNAME, MessageBoxButton.OK, MessageBoxImage.Warning);
+                            ev.Cancel = true;
+                            return;
+                        }
+
+                        if (size > FileSize)
+                        {
+                            MessageBox.Show(error, Global.APPNAME, MessageBoxButton.OK, MessageBoxImage.Warning);
+                            ev.Cancel = true;
+                        }
+
+                    });
+            }
+            openFiledlg.ShowDialog();
+            if (!openFiledlg.FileName.Equals(System.String.Empty))
+            {
+                FullFilePath = Path.GetFullPath(openFiledlg.FileName);
+                return true;
+            }
+            else
+            {
+                FullFilePath = System.String.Empty;
+                return false;
+            }
+        }
+
+        public static int GetDashDigestUserCount()
+        {
+            int digestCount = 0; 
+            foreach (DASHAuthentication user in Global.provisioningData.dashAuthentications)
+            {
+                if (user.AuthenticationType == DASHAuthentication.AuthenticationTypes.DASHDigest)
+                {
+                    digestCount++;
+                }
+            }
+
+            return digestCount;
+        }
+
+        public static int GetADUserCount()
+        {
+            int ADCount = 0;
+            foreach (DASHAuthentication user in Global.provisioningData.dashAuthentications)
+            {
+                if (user.AuthenticationType == DASHAuthentication.AuthenticationTypes.ADDomain)
+                {
+                    ADCount++;
+                }
+            }
+
+            return ADCount;
+        }
+
+        public static int GetCertAuthUserCount()
+        {
+            int CertAuthOnlyCount = 0;
+            foreach (DASHAuthentication user in Global.provisioningData.dashAuthentications)
+            {
+                if (user.AuthenticationType == DASHAuthentication.AuthenticationTypes.DASHCertificate)
+                {
+                    CertAuthOnlyCount++;
+                }
+            }
+
+            return CertAuthOnlyCount;
+        }
+
+        #endregion
+    }
+}
