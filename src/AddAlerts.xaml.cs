@@ -183,7 +183,7 @@ namespace RenteVik
                 if (txtalertname.Text.Trim().Equals(string.Empty))
                 {
                     lblalertnamewarning.Visibility = Visibility.Visible;
-                    lblalertnamewarning.Content = Global.rmLookup.GetString("war_AlertEmpty");
+                    lblalertnamewarning.Content = Global.rmLookup.GetString("error_AlertEmpty");
                     txtalertname.BorderBrush = System.Windows.Media.Brushes.Red;
                     validateAlert = false;
                 }
@@ -222,7 +222,7 @@ namespace RenteVik
                 {
                     txtalertname.BorderBrush = System.Windows.Media.Brushes.Silver;
                     lblURLwarning.Visibility = Visibility.Visible;
-                    lblURLwarning.Content = Global.rmLookup.GetString("war_AlertURL");
+                    lblURLwarning.Content = Global.rmLookup.GetString("error_AlertURL");
                     txturl.BorderBrush = System.Windows.Media.Brushes.Red;
                     validateAlert = false;
                 }

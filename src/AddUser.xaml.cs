@@ -12,7 +12,6 @@
  */
 using RenteVik.Interface;
 using RenteVik.Repository;
-using RenteVik.Resources;
 using RenteVik.Utilities;
 using System;
 using System.ComponentModel;
@@ -448,7 +447,7 @@ namespace RenteVik
 
                     // Any result other than OK from ValidateStringForMinMax is reported with the
                     // same Username_required message.
-                    if (Utils.ValidateStringForMinMax(txtusername.Text) != ValidationResult.OK)
+                    if (Utils.ValidateStringForMinMax(txtusername.Text) != Utils.StringValidationReturnTypes.VALID_STRING)
                     {
                         txtusername.BorderBrush = Brushes.Red;
                         ShowLabel(lblusernamewarning, "Username_required", Brushes.Red);
@@ -471,7 +470,7 @@ namespace RenteVik
                 }
                 else
                 {
-                    if (Utils.ValidateStringForMinMax(txtuserpn.Text) != ValidationResult.OK)
+                    if (Utils.ValidateStringForMinMax(txtuserpn.Text) != Utils.StringValidationReturnTypes.VALID_STRING)
                     {
                         ShowLabel(lbluserpnwarning, "Username_required", Brushes.Red);
                         txtuserpn.BorderBrush = Brushes.Red;
@@ -482,7 +481,7 @@ namespace RenteVik
                         txtuserpn.BorderBrush = Brushes.Silver;
                         lbluserpnwarning.Visibility = Visibility.Hidden;
                     }
-                    if (Utils.ValidateStringForMinMax(txtsid.Text) != ValidationResult.OK)
+                    if (Utils.ValidateStringForMinMax(txtsid.Text) != Utils.StringValidationReturnTypes.VALID_STRING)
                     {
                         ShowLabel(lblsidwarning, "SID_required", Brushes.Red);
                         txtsid.BorderBrush = Brushes.Red;

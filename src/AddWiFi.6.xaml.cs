@@ -7,8 +7,6 @@ using RenteVik.Interface;
 using System.ComponentModel;
 using System.Windows.Data;
 using System.Windows.Input;
-using NetworkConnectivity;
-using NetworkProfile;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json;
 

@@ -2,9 +2,8 @@
  * Builds the wireless profile dialog entirely in code and then sets its starting state.
  * InitializeComponent creates every control and attaches its handlers. It stacks the controls into
  * the security and credential panel, the band, channel and cipher panel, and a root panel for the
- * remaining buttons and labels, all inside a vertical ScrollViewer. Window_Loaded relies on those
- * controls and handlers already existing, picks edit or add defaults, and may lock the inputs for
- * one global status. Window_Closing passes the profile name on through a shared static.
+ * remaining buttons and labels, all inside a vertical ScrollViewer. Window_Loaded and
+ * Window_Closing (AddWiFi.5, AddWiFi.6) rely on those controls and handlers already existing.
  */
 using MaterialDesignThemes.Wpf;
 using System.ComponentModel;
@@ -346,106 +345,6 @@ namespace RenteVik
             {
                 panel.Children.Add(element);
             }
-        }
-
-        /// <summary>
-        /// The handlers are already attached at this point, so each SelectedIndex or IsChecked
-        /// assignment below that changes a value also raises that control's SelectionChanged,
-        /// Checked or Unchecked handler.
-        /// </summary>
-        private void Window_Loaded(object sender, RoutedEventArgs e)
-        {
-                // Both lists start at their first entry with the EAP list locked, and the branches
-                // below may override this.
-                securitytype_combobox.SelectedIndex = 0;
-                EAPmethod_combobox.SelectedIndex = 0;
-                EAPmethod_combobox.IsEnabled = false;
-
-                // Exact string comparison: only "Edit" loads the stored profile, and any other
-                // title, including null, takes the add branch.
-                if (WindowTitle == "Edit")
-                {
-                    txtssid.Text = Wifiprofiledetails.wifiname;
-                    txtssid.ToolTip = Wifiprofiledetails.wifiname;
-                    Loadselectedsecuritytype();
-                    // Locked after the stored type is loaded, so an edited profile keeps its
-                    // security type.
-                    securitytype_combobox.IsEnabled = false;
-                    // Case-sensitive matches, so only "WPA3" and "WPA3-ENTERPRISE" get extra
-                    // handling and any other value skips both branches.
-                    if (Wifiprofiledetails.Wpasec == "WPA3")
-                    {
-                        lblwap3sae_frg_warning.Visibility = Visibility.Visible;
-                        btntogglepmf.IsChecked = false;
-                    }
-                    else if (Wifiprofiledetails.Wpasec == "WPA3-ENTERPRISE")
-                    {
-                        // Forces the fourth EAP entry and keeps the list locked for this type.
-                        EAPmethod_combobox.SelectedIndex = 3;
-                        EAPmethod_combobox.IsEnabled = false;
-                    }
-                    Load_cmbband();
-                    Load_cmbChannel();
-                    Load_cmbPairwise();
-                    Load_cmbGroupwise();
-                    Load_cmbGroupMgmtCipher();
-                    Aditionalsettings.additionalsettings_dic.Add(0, Wifiprofiledetails.AditionalSettings);
-
-                }
-                else
-                {
-                    // Moving from index 0 to 1 raises the security-type SelectionChanged handler a
-                    // second time.
-                    securitytype_combobox.SelectedIndex = 1;
-                    // With auto-generation on, the three certificate pickers are disabled and
-                    // their boxes show placeholder text.
-                    TgleTLSAutoGeneration.IsChecked = true;
-                    btncacerificate.IsEnabled = false;
-                    btnclientcertificate.IsEnabled = false;
-                    btnprivatekey.IsEnabled = false;
-                    txtcacertificate.Text = "<<Auto Generated>>";
-                    txtclientcertificate.Text = "<<Auto Generated>>";
-                    txtclientprivatekey.Text = "<<Auto Generated>>";
-                    rdWEP.IsChecked = true;
-                    passwordeye.Kind = PackIconKind.EyeOff;
-                }
-
-                // Runs after either branch, so it overrides their enable states and locks the
-                // name, credential, certificate, PMF, EAP and auto-generation inputs.
-                if (Global.status == Global.SkipWPA3_n_WPA2FRG)
-                {
-                    txtssid.IsEnabled = false;
-                    txtwlanpassword.IsEnabled = false;
-                    txtwlanpassword1.IsEnabled = false;
-                    txtwlanpassword2.IsEnabled = false;
-                    txtwlanusername.IsEnabled = false;
-                    txtusername2.IsEnabled = false;
-                    txtwlanidentity.IsEnabled = false;
-                    btntogglepmf.IsEnabled = false;
-                    btncacerificate.IsEnabled = false;
-                    btnclientcertificate.IsEnabled = false;
-                    btnclientcertificate.IsEnabled = false;
-                    passwordclientcertificate.IsEnabled = false;
-                    passwordclientprivatekey.IsEnabled = false;
-                    btnprivatekey.IsEnabled = false;
-                    secwin3.IsEnabled = false;
-                    secwin2.IsEnabled = false;
-                    btnimage.IsEnabled = false;
-                    btnimage1.IsEnabled = false;
-                    btnimage2.IsEnabled = false;
-                    EAPmethod_combobox.IsEnabled = false;
-                    TgleTLSAutoGeneration.IsEnabled = false;
-                    txtTLSAutoGenRenewPeriod.IsEnabled = false;
-
-                }
-        }
-
-        /// <summary>
-        /// Runs on every close, whether saved or not, and never cancels it.
-        /// </summary>
-        private void Window_Closing(object sender, CancelEventArgs e)
-        {
-            Wifiprofiledetails_extended.MgmtandManualProfile = Wifiprofiledetails.wifiname;
         }
     }
 }

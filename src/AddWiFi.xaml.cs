@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using RenteVik.Interface;
 using RenteVik.Repository;
-using Styles.Model;
 
 namespace RenteVik
 {

@@ -6,7 +6,7 @@ using System.Windows.Documents;
 using System.Windows.Media;
 using System.Text.RegularExpressions;
 using System.Windows.Input;
-using Jsonserializable;
+using static RenteVik.Jsonserializable;
 using System.IO;
 using System.Configuration;
 using System.Reflection;
@@ -121,7 +121,11 @@ namespace RenteVik
                 o.Configuration.Hostname = txtmanagebilityhostname.Text as string;
 
                 JsonSerializable<Organization>.Serialize(o, ref jsonData);
-                File.WriteAllText(Path.Combine(Global.pathToFile, ConfigurationManager.AppSettings.Get("FolderName"), txtorganisationName.Text), jsonData);
+                // The secure path chosen here is the one Writingrootobject stores, so the file is
+                // written there even before SelectingsecuredPath has read it on a first run.
+                Global.pathToFile = Path.Combine(txtsecuredPath.Text.Trim(), Global.APPNAME);
+                Directory.CreateDirectory(Path.Combine(Global.pathToFile, ConfigurationManager.AppSettings.Get("FolderName")));
+                File.WriteAllText(Path.Combine(Global.pathToFile, ConfigurationManager.AppSettings.Get("FolderName"), txtorganisationName.Text.Trim()), jsonData);
 
                 Writingrootobject();
                 utilityRepository.SelectingsecuredPath();
@@ -877,6 +881,34 @@ namespace RenteVik
 
         private void GenerateMgmtConsoleCerts(Mgmt_Fields mgmtFields)
         {
+            bool result = CreateMgmtConsoleCerts(mgmtFields, out strBaseCertificatePath);
+
+            if (result == true)
+            {
+                lblmanagebilityhostnamewarning.Content = Global.rmLookup.GetString("ManageabilityCertsGenerated");
+                lblmanagebilityhostnamewarning.Foreground = Brushes.Green;
+                lblmanagebilityhostnamewarning.Visibility = Visibility.Visible;
+                txtLocateCerts.Visibility = Visibility.Visible;
+                
+            }
+            else
+            {
+                lblmanagebilityhostnamewarning.Content = Global.rmLookup.GetString("ManageabilityCertsGenerated_Fail");
+                lblmanagebilityhostnamewarning.Foreground = Brushes.Red;
+                lblmanagebilityhostnamewarning.Visibility = Visibility.Visible;
+                txtLocateCerts.Visibility = Visibility.Collapsed;
+                
+
+            }
+        }
+
+        /// <summary>
+        /// Runs openssl to make the manageability console certificate (admpcert.crt) and key
+        /// (admpkey.key) in strMgmtCertsPath\FolderName\ManageabilityCertificates, the folder it
+        /// returns; it touches no control, so it also runs on a worker task.
+        /// </summary>
+        internal static bool CreateMgmtConsoleCerts(Mgmt_Fields mgmtFields, out string strBaseCertificatePath)
+        {
             string q = "\"";
 
             strBaseCertificatePath = Path.Combine(mgmtFields.strMgmtCertsPath, ConfigurationManager.AppSettings.Get("FolderName"), "ManageabilityCertificates");
@@ -914,24 +946,7 @@ namespace RenteVik
             {
                 result = Utils.RunCommands(strBaseCertificatePath, command.Item1, command.Item2);
             }
-
-            if (result == true)
-            {
-                lblmanagebilityhostnamewarning.Content = Global.rmLookup.GetString("ManageabilityCertsGenerated");
-                lblmanagebilityhostnamewarning.Foreground = Brushes.Green;
-                lblmanagebilityhostnamewarning.Visibility = Visibility.Visible;
-                txtLocateCerts.Visibility = Visibility.Visible;
-                
-            }
-            else
-            {
-                lblmanagebilityhostnamewarning.Content = Global.rmLookup.GetString("ManageabilityCertsGenerated_Fail");
-                lblmanagebilityhostnamewarning.Foreground = Brushes.Red;
-                lblmanagebilityhostnamewarning.Visibility = Visibility.Visible;
-                txtLocateCerts.Visibility = Visibility.Collapsed;
-                
-
-            }
+            return result;
         }
 
         private void txtLocateCerts_Click(object sender, RoutedEventArgs e)

@@ -182,6 +182,52 @@ namespace RenteVik
             }
         }
 
+        /// <summary>
+        /// Generates the manageability console certificate and key for the host name typed on the
+        /// Home page, with the organisation's details, and records them in the root settings as
+        /// the browse branch of btnadd_Click does. It runs on a worker task, so it touches no
+        /// control.
+        /// </summary>
+        private void GenerateManageabilityCertKeys()
+        {
+            try
+            {
+                String jsonString = String.Empty;
+                String organizationJson = String.Empty;
+                if (this.utilityRepository.GetProfilesJSON(Global.rootobjectFilename, ref jsonString))
+                {
+                    ProvisioningData myDeserializedClass = JsonConvert.DeserializeObject<ProvisioningData>(jsonString, new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.None });
+                    if (this.utilityRepository.GetProfilesJSON(myDeserializedClass.Companyname, ref organizationJson))
+                    {
+                        Configuration organization = JsonConvert.DeserializeObject<Organization>(organizationJson, new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.None }).Configuration;
+                        GenerateCertificate.Mgmt_Fields fields = new GenerateCertificate.Mgmt_Fields
+                        {
+                            strOrganizationName = organization.OrganizationName,
+                            strCity = organization.City,
+                            strState = organization.State,
+                            strCountryCode = organization.Country,
+                            strEmail = organization.Email,
+                            strCommonName = GenerateCertificate.manageabilityhostName,
+                            strMgmtCertsPath = organization.SecurePath
+                        };
+                        if (GenerateCertificate.CreateMgmtConsoleCerts(fields, out string certificatePath))
+                        {
+                            myDeserializedClass.managementConsole.CERT_File_Path = Path.Combine(certificatePath, "admpcert.crt");
+                            myDeserializedClass.managementConsole.Hostname = GenerateCertificate.manageabilityhostName;
+                            myDeserializedClass.managementConsole.PortNumber = GenerateCertificate.managebilityportNumber;
+                            string converted_MyDeserializedClass_toJSON = JsonConvert.SerializeObject(myDeserializedClass, Formatting.Indented);
+                            File.WriteAllText(Path.Combine(Global.fixedFilepath, Global.rootobjectFilepath), converted_MyDeserializedClass_toJSON);
+                            this.isGenerated = true;
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.WriteExceptionLog("Exception :" + ex.Message);
+            }
+        }
+
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             this.utilityRepository.DisableblureffectonMainwindow();

@@ -9,7 +9,6 @@
  * and Window_Closing records the final field values and toggle states.
  */
 using RenteVik.Interface;
-using RenteVik.Provisioning.Utility;
 using RenteVik.Repository;
 using RenteVik.Utilities;
 using Microsoft.Win32;
@@ -584,6 +583,10 @@ namespace RenteVik
 
                 string appBaseDir = Path.GetDirectoryName(AppContext.BaseDirectory);
                 string opensslDir = Path.Combine(appBaseDir, "openssl");
+                if (string.IsNullOrEmpty(opensslpath))
+                {
+                    opensslpath = Path.Combine(opensslDir, "openssl.exe");
+                }
                 string strDefaultopinsslcnfpath = Path.Combine(opensslDir, "openssl.ini");
                 string tstrDefaultconfigpath = SEPERATOR + strDefaultopinsslcnfpath + SEPERATOR;
                 string strDefaultopensslcnfpath = Path.Combine(opensslDir, "openssl.cnf");
@@ -1005,16 +1008,15 @@ namespace RenteVik
 
         /// <summary>
         /// Switches to the common certificate: device name and IP are hidden and the domain is
-        /// reset to a wildcard of the machine's DNS domain. The "*." prefix here depends on the
-        /// host name being non-empty, not on the domain.
+        /// reset to a wildcard of the machine's DNS domain, or left empty when it has none.
         /// </summary>
         private void ToggleGenerateCertificates_Checked(object sender, RoutedEventArgs e)
         {
             if (isWindowloaded)
             {
                 Hideinputcontrols();
-                string hostName = Dns.GetHostName();
-                txtdomainname.Text = (!hostName.Equals(string.Empty) ? "*." : string.Empty ) + IPGlobalProperties.GetIPGlobalProperties().DomainName;
+                String currentDomainName = IPGlobalProperties.GetIPGlobalProperties().DomainName;
+                this.txtdomainname.Text = (!currentDomainName.Equals(string.Empty) ? "*." : string.Empty) + currentDomainName;
             }
         }
 

@@ -115,6 +115,12 @@ namespace RenteVik
         public static bool settingsloadonfirsttimeOnlistviewselection { get; set; } = true;
 
         /// <summary>
+        /// Set once a user has been added on the Users and Roles page; with no digest user the
+        /// users item is then enabled with a red alert.
+        /// </summary>
+        public static bool USER_ADDED { get; set; }
+
+        /// <summary>
         /// Starts true, as the settings flag does.
         /// </summary>
         public static bool generalloadonfirsttimeOnlistviewselection { get; set; } = true;

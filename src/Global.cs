@@ -111,6 +111,17 @@ namespace RenteVik
     }
     #endregion
 
+    #region Enum HelpIdDefines
+    /// <summary>
+    /// Help topics that UtilityRepository.ShowHTMLHelpTopic opens.
+    /// </summary>
+    public enum HelpIdDefines
+    {
+        BID_settings,
+        BID_result
+    }
+    #endregion
+
     #region Enum groupMgmtTypes
     public enum groupMgmtTypes
     {

@@ -16,7 +16,6 @@ using System.IO;
 using System.Windows;
 using System.Configuration;
 using RenteVik.Interface;
-using RenteVik.Helpers;
 using RenteVik.Repository;
 
 namespace RenteVik
@@ -503,18 +502,19 @@ namespace RenteVik
     }
 
     /// <summary>
+    /// Implicit values, so Administrator is 0, Standard 1 and ReadOnly 2. Reordering them
+    /// changes any stored numbers.
+    /// </summary>
+    public enum roleTypes
+    {
+        Administrator, Standard, ReadOnly
+    }
+
+    /// <summary>
     /// DASH authentication details
     /// </summary>
     public class DASHAuthentication
     {
-        /// <summary>
-        /// Implicit values, so Administrator is 0, Standard 1 and ReadOnly 2. Reordering them
-        /// changes any stored numbers.
-        /// </summary>
-        public enum DASHDigestRoles
-        {
-            Administrator, Standard, ReadOnly
-        }
 
         public string Username { get; set; }
 
@@ -798,6 +798,11 @@ namespace RenteVik
         public string profiles { get; set; }
 
         public bool isSelected { get; set; }
+    }
+
+    public class CloudDetails
+    {
+        public bool IscloudManagebilityenabled { get; set; }
     }
 
     /// <summary>

@@ -316,7 +316,7 @@ namespace RenteVik
         {
             try
             {
-                BrowsedeviceCertificate certificate = new BrowsedeviceCertificate();
+                GeneratesystemCertificate certificate = new GeneratesystemCertificate();
                 certificate.Owner = Window.GetWindow(this);
                 utilityRepository.EnableblureffectonMainwindow();
                 certificate.ShowDialog();

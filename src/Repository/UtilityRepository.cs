@@ -10,7 +10,6 @@
  */
 using RenteVik;
 using RenteVik.Interface;
-using RenteVik.Repository.ModelView;
 using RenteVik.Utilities;
 using MaterialDesignThemes.Wpf;
 using Microsoft.Win32;
@@ -250,7 +249,7 @@ namespace RenteVik.Repository
                             // example digest users with roles 2 and 0 give a count of 2 and
                             // adminauth true, so the icon is checked, while roles 2 and 3 give a
                             // red alert.
-                            if (auth.AuthenticationType == Type.Digest)
+                            if (auth.AuthenticationType == DASHAuthentication.AuthenticationTypes.Digest)
                             {
                                 if (auth.digestUser.RoleID == 0)
                                     adminauth = true;
@@ -451,7 +450,7 @@ namespace RenteVik.Repository
                             int digestauthcount = 0;
                             foreach (DASHAuthentication auth in Global.provisioningData.dashAuthentications)
                             {
-                                if (auth.AuthenticationType == Type.Digest)
+                                if (auth.AuthenticationType == DASHAuthentication.AuthenticationTypes.Digest)
                                 {
                                     if (auth.digestUser.RoleID == 0)
                                         adminauth = true;
@@ -621,7 +620,7 @@ namespace RenteVik.Repository
                             int digestauthcount = 0;
                             foreach (DASHAuthentication auth in Global.provisioningData.dashAuthentications)
                             {
-                                if (auth.AuthenticationType == Type.Digest)
+                                if (auth.AuthenticationType == DASHAuthentication.AuthenticationTypes.Digest)
                                 {
                                     if (auth.digestUser.RoleID == 0)
                                         adminauth = true;

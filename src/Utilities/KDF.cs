@@ -52,7 +52,13 @@ namespace RenteVik.Utilities
             int step_count = 0;
 
             Byte[] b = System.Text.Encoding.UTF8.GetBytes(uuid);
-            AddBase64Bytes(ref package, ref step_count, in b);
+            if (!AddBase64Bytes(ref package, ref step_count, in b))
+            {
+                // The readers are positional: an empty UUID still takes its place, as a
+                // zero-length section.
+                package.AddRange(BitConverter.GetBytes(0));
+                step_count += 1;
+            }
 
             string CurVer = KDF_Version + Assembly.GetExecutingAssembly().GetName().Version.ToString();
             b = System.Text.Encoding.UTF8.GetBytes(CurVer);
@@ -430,7 +436,7 @@ namespace RenteVik.Utilities
                 return "";
             }
             byte[] UUID = ReadBytesFromPackage(in package, ref readLocation);
-            if (UUID.Length == 0)
+            if (UUID == null || UUID.Length == 0)
             {
                 return "";
             }

@@ -1,4 +1,3 @@
-using RenteVik.MVVM.Model;
 using System;
 using System.Configuration;
 using System.Diagnostics;
@@ -162,7 +161,7 @@ namespace RenteVik.Utilities
             int digestCount = 0; 
             foreach (DASHAuthentication user in Global.provisioningData.dashAuthentications)
             {
-                if (user.AuthenticationType == DASHAuthentication.AuthenticationTypes.DASHDigest)
+                if (user.AuthenticationType == DASHAuthentication.AuthenticationTypes.Digest)
                 {
                     digestCount++;
                 }

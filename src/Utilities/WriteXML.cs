@@ -1,4 +1,3 @@
-using RenteVik.MVVM.Model;
 using System.IO;
 using System.Text;
 using System.Xml;
@@ -116,7 +115,7 @@ namespace RenteVik.Utilities
             writer.WriteStartElement("USERS");
                 foreach (DASHAuthentication user in Global.provisioningData.dashAuthentications)
                 {
-                    if (user.AuthenticationType == DASHAuthentication.AuthenticationTypes.DASHDigest)
+                    if (user.AuthenticationType == DASHAuthentication.AuthenticationTypes.Digest)
                     {
                         writer.WriteStartElement("USER");
                         writer.WriteElementString("USERID", user.digestUser!.DASHUsername);
