@@ -1,0 +1,48 @@
+using System.IO;
+using RenteVik.Utilities;
+using Xunit;
+
+namespace RenteVik.Tests
+{
+    public class CryptoStoreTests : TestFolders
+    {
+        private static readonly string[] AeppFiles =
+        {
+            Global.AEPPCertificates.AEPPSIGNATURECRTNAME, Global.AEPPCertificates.AEPPSIGNATUREKEYNAME,
+            Global.AEPPCertificates.AEPPENCRYPTPUBLICKEYNAME, Global.AEPPCertificates.AEPPENCRYPTPRIVATEKEYNAME,
+            Global.AEPPCertificates.AEPPERC
+        };
+
+        /// <summary>
+        /// Saves a crypto made of five small files, as the add-crypto dialog does without the
+        /// credential store.
+        /// </summary>
+        internal static void SaveCrypto(string name, string password)
+        {
+            string folder = SecureFile("CryptoStore", name);
+            Directory.CreateDirectory(folder);
+            foreach (string file in AeppFiles)
+            {
+                File.WriteAllText(Path.Combine(folder, file), "content of " + file);
+            }
+            Assert.True(KDF.SaveEncryptedPackage(folder, password));
+        }
+
+        [Fact]
+        public void ASavedCryptoReadsBackWithItsPasswordOnly()
+        {
+            SaveCrypto("Crypto1", "Secret#123");
+            Assert.True(File.Exists(SecureFile("CryptoStore", "Crypto1")));
+
+            Assert.False(KDF.ReadEncryptedPackage("Crypto1", "wrong", true));
+            Assert.True(KDF.ReadEncryptedPackage("Crypto1", "Secret#123", true));
+            foreach (string file in AeppFiles)
+            {
+                Assert.Equal("content of " + file, File.ReadAllText(SecureFile("Data", "CryptoStore", "Crypto1", file)));
+            }
+
+            KDF.DeleteCryptoCertificates();
+            Assert.False(Directory.Exists(SecureFile("Data", "CryptoStore")));
+        }
+    }
+}
