@@ -435,12 +435,12 @@ namespace RenteVik
                                 string band = string.Empty;
                                 if (this.cmbband.SelectedIndex == 0)
                                 {
-                                    band = "Select Bands";
+                                    band = "Select Band";
                                 }
 
                                 else if (this.cmbband.SelectedIndex == 1)
                                 {
-                                    band = "ALL";
+                                    band = "All";
                                 }
 
                                 else if (this.cmbband.SelectedIndex == 2)
@@ -487,15 +487,15 @@ namespace RenteVik
                                 }
                                 else if (this.cmbgroupwise.SelectedIndex == 1)
                                 {
-                                    groupwise = "CCMP_TKIP";
+                                    groupwise = "CCMP";
                                 }
                                 else if (this.cmbgroupwise.SelectedIndex == 2)
                                 {
-                                    groupwise = "CCMP";
+                                    groupwise = "TKIP";
                                 }
                                 else if (this.cmbgroupwise.SelectedIndex == 3)
                                 {
-                                    groupwise = "TKIP";
+                                    groupwise = "CCMP_TKIP";
                                 }
 
 
@@ -504,7 +504,7 @@ namespace RenteVik
                                 {
                                     if (!band.Equals(existingwifiProfile.Band))
                                     {
-                                        if (!band.Equals("Select Bands"))
+                                        if (!band.Equals("Select Band"))
                                         {
                                         IsinputsChanged = true;
                                         }

@@ -162,7 +162,7 @@ namespace RenteVik
                         pairwise.Name = "Select Pairwise";
                     }
                     cmbpairwise.Items.Add(pairwise);
-                    cmbgroupwise.Items.Add(pairwise);
+                    cmbgroupwise.Items.Add(pairwise.Id == 0 ? new Pairwisetype { Id = 0, Name = "Select Groupwise" } : pairwise);
                 }
                 cmbpairwise.SelectedIndex = 0;
                 cmbgroupwise.SelectedIndex = 0;
@@ -184,7 +184,7 @@ namespace RenteVik
                 });
 
                 var item = groupcollection.ElementAt(0);
-                item.Name = "Select GroupMgmt";
+                item.Name = "Select Group Mgmt";
                 cmbgroupmgmt.Items.Add(item);
 
                 if ((securitytype_combobox.SelectedIndex == 0) //open

@@ -142,12 +142,12 @@ namespace RenteVik
             boderwifisettings.Child = wifiSettingsPanel;
 
             lblsecuritytype = new Label();
-            securitytype_combobox = new ComboBox();
+            securitytype_combobox = new ComboBox { DisplayMemberPath = "Name" };
             securitytype_combobox.Loaded += Securitytype_combobox_Loaded;
             securitytype_combobox.SelectionChanged += Securitytype_combobox_SelectionChanged;
             lblwap3sae_frg_warning = new Label();
             lbleapmethod = new Label();
-            EAPmethod_combobox = new ComboBox();
+            EAPmethod_combobox = new ComboBox { DisplayMemberPath = "Name" };
             EAPmethod_combobox.Loaded += EAPmethod_combobox_Loaded;
             EAPmethod_combobox.SelectionChanged += EAPmethod_combobox_SelectionChanged;
             lblrootcertificate = new Label();
@@ -264,18 +264,18 @@ namespace RenteVik
             additionalsettings = new Button();
             additionalsettings.Click += additionalsettings_Click;
 
-            grdadditionalsettings = new Grid();
+            grdadditionalsettings = new Grid { Visibility = Visibility.Hidden };
             var additionalSettingsPanel = new StackPanel();
             grdadditionalsettings.Children.Add(additionalSettingsPanel);
 
             lblband = new Label();
-            cmbband = new ComboBox();
+            cmbband = new ComboBox { DisplayMemberPath = "Name" };
             cmbband.SelectionChanged += cmbband_SelectionChanged;
             cmbband.KeyUp += cmbband_KeyUp;
             cmbband.Loaded += cmbband_Loaded;
             borderband = new Border { Child = cmbband };
             lblbandwarning = new Label();
-            cmbchannel = new ComboBox();
+            cmbchannel = new ComboBox { IsEditable = true };
             cmbchannel.SelectionChanged += cmbchannel_SelectionChanged;
             cmbchannel.PreviewTextInput += cmbchannel_PreviewTextInput;
             cmbchannel.KeyUp += cmbband_KeyUp;
@@ -286,18 +286,18 @@ namespace RenteVik
             lblchannalwarning = new Label();
             txtVisiblePasswordbox = new TextBox();
             lblchannel = new Label();
-            cmbpairwise = new ComboBox();
+            cmbpairwise = new ComboBox { DisplayMemberPath = "Name" };
             cmbpairwise.SelectionChanged += cmbpairwise_SelectionChanged;
             cmbpairwise.Loaded += cmbpairwise_Loaded;
             borderpairwise = new Border { Child = cmbpairwise };
-            cmbgroupwise = new ComboBox();
+            cmbgroupwise = new ComboBox { DisplayMemberPath = "Name" };
             cmbgroupwise.SelectionChanged += cmbgroupwise_SelectionChanged;
             cmbgroupwise.Loaded += cmbgroupwise_Loaded;
             bordergroupwise = new Border { Child = cmbgroupwise };
             lblpairwise = new Label();
             lblgroupwise = new Label();
             lblgroupmgmt = new Label();
-            cmbgroupmgmt = new ComboBox();
+            cmbgroupmgmt = new ComboBox { DisplayMemberPath = "Name" };
             cmbgroupmgmt.SelectionChanged += cmbgroupmgmt_SelectionChanged;
             cmbgroupmgmt.Loaded += cmbgroupmgmt_Loaded;
             bordergroupmgmt = new Border { Child = cmbgroupmgmt };

@@ -41,7 +41,7 @@ namespace RenteVik
             utilityRepository = new UtilityRepository();
             pageFactories = new Func<UserControl>[]
             {
-                () => new GenerateCertificate(), () => new General(), () => new UserandRoles(), null,
+                () => new GenerateCertificate(), () => new General(), () => new UserandRoles(), () => new NetworkandWifi(),
                 () => new Security(), () => new DashprofilesAlerts(), null, () => new Result()
             };
             pages = new UserControl[pageFactories.Length];

@@ -15,21 +15,20 @@ namespace MaterialDesignThemes.Wpf
     public enum PackIconKind
     {
         AccountArrowRight,
-        AccountWarning,
         AlertCircleOutline,
         ApplicationSettings,
         CheckboxMarkedCircleOutline,
         CloseCircleOutline,
         Delete,
         Eye,
-        EyeOff,
         FileDocumentEdit,
         HealthAlert,
         Information,
         Key,
         Plus,
         ProgressClock,
-        Tune
+        Tune,
+        Wifi
     }
 
     public class PackIcon : Control
