@@ -27,7 +27,7 @@ namespace RenteVik
         /// </summary>
         private readonly Func<UserControl>[] pageFactories;
 
-        private readonly UserControl[] pages;
+        internal readonly UserControl[] pages;
 
         /// <summary>
         /// Set while Next or Back selects the navigation item, so that selection is not taken
@@ -42,7 +42,7 @@ namespace RenteVik
             pageFactories = new Func<UserControl>[]
             {
                 () => new GenerateCertificate(), () => new General(), () => new UserandRoles(), () => new NetworkandWifi(),
-                () => new Security(), () => new DashprofilesAlerts(), null, () => new Result()
+                () => new Security(), () => new DashprofilesAlerts(), () => new Summary(), () => new Result()
             };
             pages = new UserControl[pageFactories.Length];
             Resourcesettings();

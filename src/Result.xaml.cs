@@ -174,14 +174,14 @@ namespace RenteVik
                     var profilePath = Path.Combine(Global.pathToFile, ConfigurationManager.AppSettings.Get("ConfigFolderName"), baseProfilePath);
                     Log.Info("Opening Crypto base path - "+ profilePath);
                     // The same three parts are combined again, so this check matches profilePath.
-                    // If the folder is missing, the click only leaves the log line above.
-                    if (Directory.Exists(Path.Combine(Global.pathToFile, ConfigurationManager.AppSettings.Get("ConfigFolderName"), baseProfilePath)))
+                    // If the crypto file is missing, the click only leaves the log line above.
+                    if (File.Exists(Path.Combine(Global.pathToFile, ConfigurationManager.AppSettings.Get("ConfigFolderName"), baseProfilePath)))
                     {
                         if (profilePath != string.Empty)
                         {
-                            // Passing a folder path to explorer.exe opens a window on that folder.
-                            // Process.Start does not wait for it.
-                            Process.Start("explorer.exe", profilePath);
+                            // explorer.exe /select opens a window on the crypto store with the
+                            // crypto file selected. Process.Start does not wait for it.
+                            Process.Start("explorer.exe", "/select,\"" + profilePath + "\"");
                         }
                     }
                 }

@@ -18,6 +18,10 @@ namespace RenteVik.Interface
 
         void Enableresultwindow();
 
+        bool Validatingsteps();
+
+        string GeneratePackage(string cryptoPassword);
+
         bool GetProfilesJSON(string filename, ref string jsonobject);
 
         void LoadrightprofileList();

@@ -303,9 +303,10 @@ namespace RenteVik.Repository
 
         #region EnableResultWindow
         /// <summary>
-        /// Enables the result item only when the settings name a base profile whose folder exists
-        /// at Global.pathToFile combined with the ConfigFolderName app setting and the profile
-        /// name. The first loop decides, the second applies the decision to every MainWindow.
+        /// Enables the result item only when the settings name a base profile whose crypto file
+        /// exists at Global.pathToFile combined with the ConfigFolderName app setting and the
+        /// profile name. The first loop decides, the second applies the decision to every
+        /// MainWindow.
         /// </summary>
         public void Enableresultwindow()
         {
@@ -330,10 +331,10 @@ namespace RenteVik.Repository
                             if (data.BaseProfile != string.Empty)
                             {
                                 string baseprofilename = data.BaseProfile;
-                                // For example base profile P1 requires the directory
-                                // <pathToFile>\<ConfigFolderName>\P1 to exist; a missing folder
+                                // For example base profile P1 requires the crypto file
+                                // <pathToFile>\<ConfigFolderName>\P1 to exist; a missing file
                                 // leaves result false.
-                                if (System.IO.Directory.Exists(System.IO.Path.Combine(Global.pathToFile, ConfigurationManager.AppSettings.Get("ConfigFolderName"), baseprofilename)))
+                                if (System.IO.File.Exists(System.IO.Path.Combine(Global.pathToFile, ConfigurationManager.AppSettings.Get("ConfigFolderName"), baseprofilename)))
                                 {
                                     result = true;
                                 }
@@ -568,9 +569,13 @@ namespace RenteVik.Repository
                                 // break leaves the window loop, so later windows are not examined.
                                 break;
                             }
-                            if (data.PackageName != null)
+                            if (data.PackageName != null && data.PackageName != string.Empty)
                             {
                                 result = true;
+                            }
+                            else
+                            {
+                                result = false;
                             }
                             if (!result)
                             {
@@ -788,6 +793,78 @@ namespace RenteVik.Repository
             }
 
             return result;
+        }
+        #endregion
+
+        #region Generate Package
+        /// <summary>
+        /// Writes the provisioning package of the saved settings into
+        /// Utils.GetProfileDirectoryPath()\PackageName: the DASH XML, the console root, device
+        /// and crypto root certificates and a Readme.txt. The crypto chosen on the Package page is
+        /// opened with cryptoPassword and its decrypted files are removed again. Returns the
+        /// resource key of the message to show, Info_Packagesuccessful when the package was
+        /// written; it touches no control.
+        /// </summary>
+        public string GeneratePackage(string cryptoPassword)
+        {
+            string jsonoutput = string.Empty;
+            if (!GetProfilesJSON(Global.rootobjectFilename, ref jsonoutput))
+            {
+                return "war_Completesteps";
+            }
+            ProvisioningData data = JsonConvert.DeserializeObject<ProvisioningData>(jsonoutput, new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.None });
+            if (string.IsNullOrEmpty(data.PackageName))
+            {
+                return "error_PackageEmpty";
+            }
+            string packageFolder = Path.Combine(Utils.GetProfileDirectoryPath(), data.PackageName);
+            if (Directory.Exists(packageFolder))
+            {
+                return "PackageName_Duplicate";
+            }
+            if (!File.Exists(data.ports.DeviceKey) || !File.Exists(data.ports.DeviceCertificate) || !File.Exists(data.ports.ConsoleERC))
+            {
+                return "error_Devicecertkey";
+            }
+            if (!KDF.ReadEncryptedPackage(data.BaseProfile, cryptoPassword, true))
+            {
+                return "CryptoStore_Wrong_Password";
+            }
+            try
+            {
+                Log.Info("Generating package - " + packageFolder);
+                string consoleFolder = Path.Combine(packageFolder, "AIM-T", "ConsoleCertificates");
+                string nodeFolder = Path.Combine(packageFolder, "AIM-T", "NodeCertificates");
+                Directory.CreateDirectory(consoleFolder);
+                Directory.CreateDirectory(nodeFolder);
+                if (Global.provisioningData.cloudDetails.IscloudManagebilityenabled)
+                {
+                    Directory.CreateDirectory(Path.Combine(packageFolder, "AIM-T", "ACMS"));
+                }
+                new WriteXML(Path.Combine(packageFolder, "DASHProvisioning.xml"), true).WriteDASHConfigXML(data);
+                File.Copy(data.ports.ConsoleERC, Path.Combine(consoleFolder, "ConsoleRootCertificate.CRT"));
+                File.Copy(data.ports.DeviceCertificate, Path.Combine(nodeFolder, Path.GetFileName(data.ports.DeviceCertificate)));
+                File.Copy(data.ports.DeviceKey, Path.Combine(nodeFolder, Path.GetFileName(data.ports.DeviceKey)));
+                File.Copy(Path.Combine(Global.pathToFile, ConfigurationManager.AppSettings.Get("FolderName"), ConfigurationManager.AppSettings.Get("ConfigFolderName"), data.BaseProfile, Global.AEPPCertificates.AEPPERC),
+                    Path.Combine(packageFolder, Global.AEPPCertificates.AEPPERC));
+                File.WriteAllLines(Path.Combine(packageFolder, "Readme.txt"), new[]
+                {
+                    "Provisioning package " + data.PackageName + " for " + data.Companyname + ", crypto " + data.BaseProfile + ".",
+                    "DASHProvisioning.xml: the DASH provisioning settings (ports, users and Active Directory).",
+                    Global.AEPPCertificates.AEPPERC + ": the root certificate of the crypto.",
+                    "AIM-T\\ConsoleCertificates\\ConsoleRootCertificate.CRT: the console root certificate, to import into the management console.",
+                    "AIM-T\\NodeCertificates: the device TLS certificate " + Path.GetFileName(data.ports.DeviceCertificate) + " and its key " + Path.GetFileName(data.ports.DeviceKey) + ".",
+                });
+            }
+            finally
+            {
+                KDF.DeleteCryptoCertificates();
+            }
+            data.PackagePath = Utils.GetProfileDirectoryPath();
+            data.Status = true;
+            File.WriteAllText(Path.Combine(Global.fixedFilepath, Global.rootobjectFilepath), JsonConvert.SerializeObject(data, Formatting.Indented));
+            Global.packagePath = data.PackagePath;
+            return "Info_Packagesuccessful";
         }
         #endregion
         #region Get Profiles json
