@@ -381,7 +381,7 @@ namespace RenteVik
                     {
                         if (txtlocality.Text.Equals(String.Empty))
                         {
-                            String str = Global.rmLookup.GetString("Locality_NotBlank");
+                            lbllocality.Content = Global.rmLookup.GetString("Locality_NotBlank");
                             txtlocality.BorderBrush = Brushes.Red;
                         }
                         else

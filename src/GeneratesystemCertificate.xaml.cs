@@ -230,7 +230,7 @@ namespace RenteVik
         /// -batch" step runs in, so this must finish before the device certificate is signed. On
         /// success strErc points at DASHCA.crt.
         /// </summary>
-        private void GenerateERC(string certSize)
+        private void GenerateERC(string certSize, bool generateMutualAuth)
         {
             Log.Info("Generating ERC.");
             try
@@ -335,13 +335,10 @@ namespace RenteVik
 
                     // When a client certificate is to be generated, strMutualAuthCert is set to
                     // the authority certificate path.
-                    if (ToggleGeneratemTLSCerts.IsEnabled)
+                    if (generateMutualAuth)
                     {
-                        if (ToggleGeneratemTLSCerts.IsChecked == true)
-                        {
-                            strMutualAuthCert = strErc;
-                        }
-                    }                    
+                        strMutualAuthCert = strErc;
+                    }
                 }
             }
             catch (Exception ex)
@@ -449,10 +446,12 @@ namespace RenteVik
                     }
 
                     // GenerateERC runs on a worker task so the busy icon keeps animating; the
-                    // await returns to the UI thread before the next steps use controls.
+                    // toggle is read here, on the UI thread, and the await returns to the UI
+                    // thread before the next steps use controls.
+                    bool generateMutualAuth = ToggleGeneratemTLSCerts.IsEnabled && ToggleGeneratemTLSCerts.IsChecked == true;
                     await Task.Factory.StartNew(() =>
                     {
-                        GenerateERC(CERT_SIZE_2K);
+                        GenerateERC(CERT_SIZE_2K, generateMutualAuth);
                     });
 
                     // cert.pem is the signed device certificate; req.pem, tmp.pem and key.pem are
@@ -935,9 +934,11 @@ namespace RenteVik
                 }
 
                 string jsonData = String.Empty;
-                // TypeNameHandling.None makes the JSON read only into the declared Organization
-                // shape, ignoring any type names in the data.
-                if (utilityRepository.GetProfilesJSON(Global.datafileFilename, ref jsonData))
+                // The organisation file is named after the company in the root settings, as the
+                // Home page writes it. TypeNameHandling.None makes the JSON read only into the
+                // declared Organization shape, ignoring any type names in the data.
+                if (utilityRepository.GetProfilesJSON(Global.rootobjectFilename, ref jsonData)
+                    && utilityRepository.GetProfilesJSON(JsonConvert.DeserializeObject<ProvisioningData>(jsonData).Companyname, ref jsonData))
                 {
                     Organization organization = JsonConvert.DeserializeObject<Organization>(jsonData, new JsonSerializerSettings
                     {

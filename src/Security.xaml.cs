@@ -487,13 +487,15 @@ namespace RenteVik
 				certificate.Owner = Window.GetWindow(this);
 				utilityRepository.EnableblureffectonMainwindow();
 				certificate.ShowDialog();
-				strDeviceKey = certificate.strDeviceKey;
-				strDeviceCertificate = certificate.strDeviceCert;
-                Global.provisioningData.ports.MutualAuthCertificate = certificate.strMutualAuthCert;
-				strErc = certificate.strErc;
 
-				if (!strDeviceKey.Equals(string.Empty) && !strDeviceCertificate.Equals(string.Empty))
+				// The saved values are replaced only when the dialog produced a key and a
+				// certificate, so cancelling it keeps them.
+				if (!certificate.strDeviceKey.Equals(string.Empty) && !certificate.strDeviceCert.Equals(string.Empty))
 				{
+					strDeviceKey = certificate.strDeviceKey;
+					strDeviceCertificate = certificate.strDeviceCert;
+					Global.provisioningData.ports.MutualAuthCertificate = certificate.strMutualAuthCert;
+					strErc = certificate.strErc;
                     Hidelabels();
                     if (certificate.isGenerated)
                     {
