@@ -25,6 +25,11 @@ namespace RenteVik
         private readonly UtilityRepository utilityRepository;
         private string json = string.Empty;
 
+        /// <summary>
+        /// False while Loaded fills the inputs, so their change handlers do not validate yet.
+        /// </summary>
+        private bool windowLoaded;
+
         public NetworkandWifi()
         {
             InitializeComponent();
@@ -55,6 +60,7 @@ namespace RenteVik
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
+            windowLoaded = false;
             try
             {
                 foreach (Window window in Application.Current.Windows)
@@ -83,6 +89,7 @@ namespace RenteVik
                 btntogglewifisync.IsChecked = Global.provisioningData.EnableWifisync;
                 btntogglewifisync_Changed(null, null);
                 Refreshwifilist(null);
+                windowLoaded = true;
             }
             catch (Exception ex)
             {
@@ -150,7 +157,7 @@ namespace RenteVik
         /// </summary>
         private bool Validateinputs()
         {
-            if (!IsLoaded)
+            if (!windowLoaded)
             {
                 return true;
             }
