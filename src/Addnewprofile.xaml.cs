@@ -105,6 +105,16 @@ namespace RenteVik
             return true;
         }
 
+        /// <summary>
+        /// Drops a typed character that is not allowed in file names or paths, as the Package
+        /// page's password box does, so the password can be typed there again.
+        /// </summary>
+        private void txtpassword_PreviewTextInput(object sender, TextCompositionEventArgs e)
+        {
+            string invalidString = new string(Path.GetInvalidFileNameChars()) + new string(Path.GetInvalidPathChars());
+            e.Handled = e.Text.IndexOfAny(invalidString.ToCharArray()) >= 0;
+        }
+
         private void btnadd_Click(object sender, RoutedEventArgs e)
         {
             try

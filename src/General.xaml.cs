@@ -332,7 +332,8 @@ namespace RenteVik
                     }
 
                 }
-                if (Global.IsListviewselection == false)
+                // The list is filled on its first load however the page was reached, by Next or Back
+                // or by its navigation item.
                 {
                     cmb_selectprofile.Items.Clear();
                     // locator starts at 0 (the placeholder) and i at 1 because the placeholder is
