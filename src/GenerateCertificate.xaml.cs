@@ -182,6 +182,12 @@ namespace RenteVik
         {
             try
             {
+                // The dialog reads the organisation file and the root settings, so the page is
+                // saved first with what was just typed.
+                if (txtorganisationName.Text != string.Empty)
+                {
+                    GenerateDatafile();
+                }
                 GenerateManageabilityDetails window = new GenerateManageabilityDetails
                 {
                     Owner = Window.GetWindow(this)
@@ -634,7 +640,7 @@ namespace RenteVik
                 var invalidFilenameChars = new string(Path.GetInvalidFileNameChars()) + new string(Path.GetInvalidPathChars());
                 var regexSearch = new Regex(string.Format("[{0}]", Regex.Escape(invalidFilenameChars)));
                 txttooltip.Text = Global.rmLookup.GetString("invalidcharacterstext") + Environment.NewLine + Global.rmLookup.GetString("invalidcharacterssymbols");
-                e.Handled = regexSearch.IsMatch(txtorganisationName.Text);
+                e.Handled = regexSearch.IsMatch(e.Text);
                 if (e.Handled)
                 {
                     tooltip.IsOpen = true;
