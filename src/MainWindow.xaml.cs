@@ -92,7 +92,9 @@ namespace RenteVik
             }
             pagecontent.Content = pages[index];
             btnprev.IsEnabled = index > 0;
-            btnnext.IsEnabled = index < pages.Length - 1;
+            // Next stops at Summary: Result is reached by Generate, or by its item once a package
+            // was generated.
+            btnnext.IsEnabled = index < pages.Length - 2;
             return pages[index];
         }
 

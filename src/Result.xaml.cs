@@ -136,6 +136,11 @@ namespace RenteVik
                     this.comanyName = readObject.Companyname;
                     this.txtsettings.Text = readObject.Companyname;
                     this.strPackageName = readObject.PackageName;
+                    // On a later run no path is handed in by Generate; the saved one is used.
+                    if (string.IsNullOrEmpty(this.strPackagePath))
+                    {
+                        this.strPackagePath = readObject.PackagePath;
+                    }
                     this.txtpackagename.Text = readObject.PackageName;
                     this.txtcryptobase.Text = readObject.BaseProfile;
                     // The status line is built in code rather than from a resource, so it stays in

@@ -303,8 +303,8 @@ namespace RenteVik.Repository
 
         #region EnableResultWindow
         /// <summary>
-        /// Enables the result item only when the settings name a base profile whose crypto file
-        /// exists at Global.pathToFile combined with the ConfigFolderName app setting and the
+        /// Enables the result item only when the settings say a package was generated and name a
+        /// base profile whose crypto file exists at Global.pathToFile combined with the ConfigFolderName app setting and the
         /// profile name. The first loop decides, the second applies the decision to every
         /// MainWindow.
         /// </summary>
@@ -328,7 +328,7 @@ namespace RenteVik.Repository
                             {
                                 TypeNameHandling = TypeNameHandling.None
                             });
-                            if (data.BaseProfile != string.Empty)
+                            if (data.Status && data.BaseProfile != string.Empty)
                             {
                                 string baseprofilename = data.BaseProfile;
                                 // For example base profile P1 requires the crypto file
@@ -843,6 +843,8 @@ namespace RenteVik.Repository
                 }
                 new WriteXML(Path.Combine(packageFolder, "DASHProvisioning.xml"), true).WriteDASHConfigXML(data);
                 File.Copy(data.ports.ConsoleERC, Path.Combine(consoleFolder, "ConsoleRootCertificate.CRT"));
+                // The certificate path the XML names under HTTPS.
+                File.Copy(data.ports.ConsoleERC, Path.Combine(packageFolder, Global.XMLTagConstants.Broadcom_CertFileName));
                 File.Copy(data.ports.DeviceCertificate, Path.Combine(nodeFolder, Path.GetFileName(data.ports.DeviceCertificate)));
                 File.Copy(data.ports.DeviceKey, Path.Combine(nodeFolder, Path.GetFileName(data.ports.DeviceKey)));
                 File.Copy(Path.Combine(Global.pathToFile, ConfigurationManager.AppSettings.Get("FolderName"), ConfigurationManager.AppSettings.Get("ConfigFolderName"), data.BaseProfile, Global.AEPPCertificates.AEPPERC),
@@ -852,6 +854,7 @@ namespace RenteVik.Repository
                     "Provisioning package " + data.PackageName + " for " + data.Companyname + ", crypto " + data.BaseProfile + ".",
                     "DASHProvisioning.xml: the DASH provisioning settings (ports, users and Active Directory).",
                     Global.AEPPCertificates.AEPPERC + ": the root certificate of the crypto.",
+                    Global.XMLTagConstants.Broadcom_CertFileName + ": the certificate authority of the device certificate, named in the XML under HTTPS.",
                     "AIM-T\\ConsoleCertificates\\ConsoleRootCertificate.CRT: the console root certificate, to import into the management console.",
                     "AIM-T\\NodeCertificates: the device TLS certificate " + Path.GetFileName(data.ports.DeviceCertificate) + " and its key " + Path.GetFileName(data.ports.DeviceKey) + ".",
                 });

@@ -87,7 +87,7 @@ namespace RenteVik.Utilities
                 }
                 else
                 {
-                    writer.WriteElementString("LIMITTODISCOVERY", "true");
+                    writer.WriteElementString("LIMITTODISCOVERY", ports.limitToDiscovery.ToString().ToLower());
                 }
             }
             writer.WriteEndElement();

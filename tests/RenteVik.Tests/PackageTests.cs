@@ -38,6 +38,9 @@ namespace RenteVik.Tests
             XElement target = XDocument.Load(Path.Combine(packageFolder, "DASHProvisioning.xml")).Root.Element("MANAGEMENTTARGET");
             Assert.Equal("admin", (string)target.Element("USERS").Element("USER").Element("USERID"));
             Assert.Equal("664", (string)target.Element("GLOBAL").Element("HTTPS").Element("TCPIPPORT"));
+            Assert.Equal("false", (string)target.Element("GLOBAL").Element("HTTP").Element("LIMITTODISCOVERY"));
+            Assert.Equal("DASHCA.cer", (string)target.Element("GLOBAL").Element("HTTPS").Element("HTTPSTARGETTOCONSOLE").Element("CERTIFICATEPATH"));
+            Assert.Equal("DASHCA.crt", File.ReadAllText(Path.Combine(packageFolder, "DASHCA.cer")));
             Assert.Equal("DASHCA.crt", File.ReadAllText(Path.Combine(packageFolder, "AIM-T", "ConsoleCertificates", "ConsoleRootCertificate.CRT")));
             Assert.Equal(new[] { "cert.pem", "key.pem" }, Directory.GetFiles(Path.Combine(packageFolder, "AIM-T", "NodeCertificates")).Select(Path.GetFileName).OrderBy(n => n));
             Assert.Equal("content of AEPPRootCertificate.crt", File.ReadAllText(Path.Combine(packageFolder, "AEPPRootCertificate.crt")));
