@@ -611,21 +611,24 @@ namespace RenteVik
         {
             Hidepassword();
         }
+        /// <summary>
+        /// Brings back the password box whose plain-text twin Showpassword made visible.
+        /// </summary>
         private void Hidepassword()
         {
-            if (txtwlanpassword1.Visibility == Visibility.Hidden)
+            if (txtwlanhiddenpassword1.Visibility == Visibility.Visible)
             {
                 txtwlanhiddenpassword1.Visibility = Visibility.Hidden;
                 txtwlanpassword1.Visibility = Visibility.Visible;
                 txtwlanpassword1.Focus();
             }
-            else if (txtwlanpassword2.Visibility == Visibility.Hidden)
+            else if (txtwlanhiddenpassword2.Visibility == Visibility.Visible)
             {
                 txtwlanhiddenpassword2.Visibility = Visibility.Hidden;
                 txtwlanpassword2.Visibility = Visibility.Visible;
                 txtwlanpassword2.Focus();
             }
-            else if (txtwlanpassword.Visibility == Visibility.Hidden)
+            else if (txtwlanhiddenpassword.Visibility == Visibility.Visible)
             {
                 txtwlanhiddenpassword.Visibility = Visibility.Hidden;
                 txtwlanpassword.Visibility = Visibility.Visible;

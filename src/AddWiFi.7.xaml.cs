@@ -167,7 +167,7 @@ namespace RenteVik
             lblwlanpassword = new Label();
             txtwlanpassword = new PasswordBox();
             txtwlanpassword.PasswordChanged += Txtwlanpassword_PasswordChanged;
-            txtwlanhiddenpassword = new TextBox();
+            txtwlanhiddenpassword = new TextBox { Visibility = Visibility.Hidden };
             lblwlanusername = new Label();
             lblwlanidentity = new Label();
             txtwlanusername = new TextBox();
@@ -204,14 +204,14 @@ namespace RenteVik
             lblwlanpassword1 = new Label();
             txtwlanpassword1 = new PasswordBox();
             txtwlanpassword1.PasswordChanged += Txtwlanpassword1_PasswordChanged;
-            txtwlanhiddenpassword1 = new TextBox();
+            txtwlanhiddenpassword1 = new TextBox { Visibility = Visibility.Hidden };
             lblusername2 = new Label();
             txtusername2 = new TextBox();
             txtusername2.TextChanged += Txtusername2_TextChanged;
             lblwlanpassword2 = new Label();
             txtwlanpassword2 = new PasswordBox();
             txtwlanpassword2.PasswordChanged += Txtwlanpassword2_PasswordChanged;
-            txtwlanhiddenpassword2 = new TextBox();
+            txtwlanhiddenpassword2 = new TextBox { Visibility = Visibility.Hidden };
             lblwlanpassword2warning = new Label();
             btnprivatekey = new Button();
             btnprivatekey.Click += Btnclientprivatekey_Click;

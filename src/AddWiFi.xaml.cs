@@ -214,8 +214,10 @@ namespace RenteVik
 					SetTaborder(0);
 					Hidecontrols();
 					ShowControlsPersonal();
-					securitytype_combobox.SelectedIndex = selectedProfiletype;
 				}
+				// The stored type is selected before the band block for every profile, because the
+				// selection change resets band, channel and PMF.
+				securitytype_combobox.SelectedIndex = selectedProfiletype;
 
 				if (txtssid.Text == string.Empty) // if no data is there in ssid
 				{
