@@ -304,9 +304,9 @@ namespace RenteVik.Repository
         #region EnableResultWindow
         /// <summary>
         /// Enables the result item only when the settings say a package was generated and name a
-        /// base profile whose crypto file exists at Global.pathToFile combined with the ConfigFolderName app setting and the
-        /// profile name. The first loop decides, the second applies the decision to every
-        /// MainWindow.
+        /// base profile whose crypto file exists at Global.pathToFile combined with the
+        /// ConfigFolderName app setting and the profile name. The first loop decides, the second
+        /// applies the decision to every MainWindow.
         /// </summary>
         public void Enableresultwindow()
         {
