@@ -153,7 +153,7 @@ namespace RenteVik
                     var alerts =JsonConvert.DeserializeObject<List<Alert>>(jsonAlertobject);
                     foreach (var item in alerts)
                     {
-                        if(item.Name == txtalertname.Text.Trim())
+                        if(item.Name?.Trim() == txtalertname.Text.Trim())
                         {
                             checkIfAlertExits = true;
                             break;
@@ -191,7 +191,7 @@ namespace RenteVik
                 {
                     txtalertname.BorderBrush = System.Windows.Media.Brushes.Silver;
                     lblalertnamewarning.Visibility = Visibility.Hidden;
-                    if (btnaddalert.Text == "Add Alert")//check while adding alert
+                    if (btnaddalert.Text == Global.rmLookup.GetString("addalertTitle"))//check while adding alert
                     {
                         if (Checkingalert() == true)
                         {
@@ -292,7 +292,10 @@ namespace RenteVik
                     }
                 }
 
-                utilityRepository.DisableblureffectonMainwindow();
+                if (!e.Cancel)
+                {
+                    utilityRepository.DisableblureffectonMainwindow();
+                }
             }
             catch (Exception ex)
             {

@@ -254,12 +254,14 @@ namespace RenteVik
                 {
                     string currentSSID = txtssid.Text.Trim();
                     string ssidAscii = Encoding.ASCII.GetString(Encoding.ASCII.GetBytes(currentSSID));
-                    int ssidLength = Encoding.ASCII.GetByteCount(currentSSID);
-                    if (ssidLength >= 32)
+                    int ssidLength = Encoding.UTF8.GetByteCount(currentSSID);
+                    if (ssidLength > 32)
                     {
-                        lblssidwarning.Visibility = Visibility.Collapsed;
-                        txtssid.BorderBrush = Brushes.Silver;
-                        Isinputsvalid = true;
+                        lblssidwarning.Visibility = Visibility.Visible;
+                        lblssidwarning.Content = Global.rmLookup.GetString("SSIDlengthError");
+                        txtssid.BorderBrush = Brushes.Red;
+                        Isinputsvalid = false;
+                        return;
                     }
                     else
                     {

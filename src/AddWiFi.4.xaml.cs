@@ -365,7 +365,7 @@ namespace RenteVik
                 {
                     Encoding ascii = Encoding.ASCII;
                     string result = ascii.GetString(ascii.GetBytes(txtssid.Text.Trim()));
-                    if (Encoding.ASCII.GetByteCount(txtssid.Text.Trim()) < 32)
+                    if (Encoding.UTF8.GetByteCount(txtssid.Text.Trim()) <= 32)
                     {
                         lblssidwarning.Visibility = Visibility.Hidden;
                         txtssid.BorderBrush = System.Windows.Media.Brushes.Silver;

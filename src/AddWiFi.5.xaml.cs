@@ -335,7 +335,7 @@ namespace RenteVik
                         IsinputsChanged = true;
                     }
 
-                    if (this.securitytype_combobox.SelectedIndex == 0)
+                    if (this.securitytype_combobox.SelectedIndex == 0 || this.securitytype_combobox.SelectedIndex == 2)
                     {
                         if (!this.txtwlanpassword1.Password.ToString().Equals(string.Empty))
                         {
@@ -717,7 +717,7 @@ namespace RenteVik
                     data.wifiDetails[0].SSID = existingwifiProfile.SSID;
                     data.wifiDetails[0].Index = existingwifiProfile.Index;
                     ((EnterpriseTLSWifi)data.wifiDetails[0].profile).Typename = "Enterprise-TLS";
-                    ((EnterpriseTLSWifi)data.wifiDetails[0].profile).Type = securitytype_combobox.SelectedIndex;
+                    ((EnterpriseTLSWifi)data.wifiDetails[0].profile).Type = existingwifiProfile.profile.Type;
                     ((EnterpriseTLSWifi)data.wifiDetails[0].profile).privacy = ((EnterpriseTLSWifi)existingwifiProfile.profile).privacy;
                     ((EnterpriseTLSWifi)data.wifiDetails[0].profile).CACertificatePath = ((EnterpriseTLSWifi)existingwifiProfile.profile).CACertificatePath;
                     ((EnterpriseTLSWifi)data.wifiDetails[0].profile).ClientCertificate = ((EnterpriseTLSWifi)existingwifiProfile.profile).ClientCertificate;
@@ -737,7 +737,7 @@ namespace RenteVik
                     data.wifiDetails[0].SSID = existingwifiProfile.SSID;
                     data.wifiDetails[0].Index = existingwifiProfile.Index;
                     ((EnterpriseTTLSWifi)data.wifiDetails[0].profile).Typename = "Enterprise-TTLS";
-                    ((EnterpriseTTLSWifi)data.wifiDetails[0].profile).Type = securitytype_combobox.SelectedIndex;
+                    ((EnterpriseTTLSWifi)data.wifiDetails[0].profile).Type = existingwifiProfile.profile.Type;
                     ((EnterpriseTTLSWifi)data.wifiDetails[0].profile).privacy = ((EnterpriseTTLSWifi)existingwifiProfile.profile).privacy;
                     ((EnterpriseTTLSWifi)data.wifiDetails[0].profile).Username = ((EnterpriseTTLSWifi)existingwifiProfile.profile).Username;
                     ((EnterpriseTTLSWifi)data.wifiDetails[0].profile).Password = ((EnterpriseTTLSWifi)existingwifiProfile.profile).Password;
@@ -758,7 +758,7 @@ namespace RenteVik
                     data.wifiDetails[0].SSID = existingwifiProfile.SSID;
                     data.wifiDetails[0].Index = existingwifiProfile.Index;
                     ((EnterprisePEAPWifi)data.wifiDetails[0].profile).Typename = "Enterprise-PEAP";
-                    ((EnterprisePEAPWifi)data.wifiDetails[0].profile).Type = securitytype_combobox.SelectedIndex;
+                    ((EnterprisePEAPWifi)data.wifiDetails[0].profile).Type = existingwifiProfile.profile.Type;
                     ((EnterprisePEAPWifi)data.wifiDetails[0].profile).privacy = ((EnterprisePEAPWifi)existingwifiProfile.profile).Password;
                     ((EnterprisePEAPWifi)data.wifiDetails[0].profile).Username = ((EnterprisePEAPWifi)existingwifiProfile.profile).Username;
                     ((EnterprisePEAPWifi)data.wifiDetails[0].profile).EAPmethod = existingwifiProfile.profile.Typename;

@@ -390,7 +390,10 @@ namespace RenteVik
                             availablerange.Add(ALL_CHANNELS);
                             for (int number = searchdvaltoint; number <= 173; number++)
                             {
-                                availablerange.Add(number.ToString());
+                                if (ChannelRangefor5GHx.Contains(number.ToString()))
+                                {
+                                    availablerange.Add(number.ToString());
+                                }
                             }
                             this.DataContext = this;
                             cmbchannel.ItemsSource = null;
@@ -407,7 +410,10 @@ namespace RenteVik
                             availablerange.Add(ALL_CHANNELS);
                             for (int number = searchdvaltoint; number <= 233; number++)
                             {
-                                availablerange.Add(number.ToString());
+                                if (ChannelRangefor6GHx.Contains(number.ToString()))
+                                {
+                                    availablerange.Add(number.ToString());
+                                }
                             }
                             this.DataContext = this;
                             cmbchannel.ItemsSource = null;
@@ -573,7 +579,10 @@ namespace RenteVik
             { 
                 Log.WriteExceptionLog("Exception :" + ex.Message); 
             }
-            utilityRepository.DisableblureffectonMainwindow();
+            if (!e.Cancel)
+            {
+                utilityRepository.DisableblureffectonMainwindow();
+            }
         }
 
         private MessageBoxResult ShowMessage()

@@ -202,7 +202,7 @@ namespace RenteVik
                         domainlength += deviceName.Length;
 
                         // This is done to cover commas added in the second textbox before each domain detail
-                        domainlength = Convert.ToInt32(domainlength + (Global.Domain_lists.Count - 1));
+                        domainlength = Convert.ToInt32(domainlength + Global.Domain_lists.Count);
 
                         if (domainExists)
                         {

@@ -183,10 +183,14 @@ namespace RenteVik
                             // Global.strPackagename and Global.Isgeneralchanged.
                             txtpackage.Text = provisioningdata.PackageName;
                             selectedProfilePath = provisioningdata.BaseProfile; 
+                            // Checked stands for PackageType 0 when UserControl_Unloaded saves the
+                            // file.
+                            btntoggleaeeppot.IsChecked = provisioningdata.PackageType == 0;
                         }
-                        // Checked stands for PackageType 0 when UserControl_Unloaded saves the
-                        // file.
-                        btntoggleaeeppot.IsChecked = true;
+                        else
+                        {
+                            btntoggleaeeppot.IsChecked = true;
+                        }
                         Global.generalloadonfirsttimeOnlistviewselection = false;
                      }
                 }
@@ -203,8 +207,12 @@ namespace RenteVik
                             });
                             txtpackage.Text = provisioningdata.PackageName;
                             selectedProfilePath = provisioningdata.BaseProfile;
+                            btntoggleaeeppot.IsChecked = provisioningdata.PackageType == 0;
                         }
-                        btntoggleaeeppot.IsChecked = true;
+                        else
+                        {
+                            btntoggleaeeppot.IsChecked = true;
+                        }
                         Global.generalloadonfirsttimeOnlistviewselection = false;
                     }
                 }
@@ -343,7 +351,7 @@ namespace RenteVik
                     int locator=0,i=1;
                     
                     cmb_selectprofile.Items.Add(Global.CMB_SELECTPROFILE);
-                    Log.Debug("Base configuration folder = " + dataDirInfo.FullName);
+                    Log.Debug("Base configuration folder = " + dataDirInfo?.FullName);
                     if (dataDirInfo != null && dataDirInfo.Exists)
                     {
                         Files = dataDirInfo.GetFiles();
@@ -386,7 +394,7 @@ namespace RenteVik
             cmb_selectprofile.Items.Clear();
             
             cmb_selectprofile.Items.Add(Global.CMB_SELECTPROFILE);
-            Log.Debug("Base configuration folder = " + dataDirInfo.FullName);
+            Log.Debug("Base configuration folder = " + dataDirInfo?.FullName);
             if (dataDirInfo != null && dataDirInfo.Exists)
             {
                 Files = dataDirInfo.GetFiles();
@@ -468,10 +476,10 @@ namespace RenteVik
                             int locator = 0, i = 1;
                             
                             cmb_selectprofile.Items.Add(Global.CMB_SELECTPROFILE);
-                            Log.Debug("Base configuration folder = " + dataDirInfo.FullName);
+                            Log.Debug("Base configuration folder = " + dataDirInfo?.FullName);
                             // Refresh re-reads the folder's cached attributes, such as Exists,
                             // before the check below.
-                            dataDirInfo.Refresh();
+                            dataDirInfo?.Refresh();
                             if (dataDirInfo != null && dataDirInfo.Exists)
                             {
                                 Files = dataDirInfo.GetFiles();
@@ -647,8 +655,7 @@ namespace RenteVik
 
                 txttooltip.Text = Global.rmLookup.GetString("invalidcharacterstext") + Environment.NewLine + Global.rmLookup.GetString("invalidcharacterssymbols");
                 // Checks the whole current text rather than the pressed key, so text that already
-                // holds invalid characters, such as after a paste, blocks further keys and reopens
-                // the popup.
+                // holds invalid characters blocks further keys and reopens the popup.
                 if (regex.IsMatch(txtpackage.Text))
                 {
 
@@ -665,6 +672,19 @@ namespace RenteVik
             catch (Exception ex)
             {
                 Log.WriteExceptionLog("Exception :" + ex.Message);
+            }
+        }
+        /// <summary>
+        /// Refuses a paste whose text holds characters that are invalid in file names or paths.
+        /// </summary>
+        private void txtpackage_Pasting(object sender, System.Windows.DataObjectPastingEventArgs e)
+        {
+            string invalidString = new string(Path.GetInvalidFileNameChars()) + new string(Path.GetInvalidPathChars());
+            if (e.SourceDataObject.GetData(System.Windows.DataFormats.UnicodeText) is string text && text.IndexOfAny(invalidString.ToCharArray()) >= 0)
+            {
+                e.CancelCommand();
+                txttooltip.Text = Global.rmLookup.GetString("invalidcharacterstext") + Environment.NewLine + Global.rmLookup.GetString("invalidcharacterssymbols");
+                tooltip.IsOpen = true;
             }
         }
         /// <summary>

@@ -2,7 +2,7 @@
  * Drives a two-tab settings page: one tab lists authentication entries from the shared
  * Global.provisioningData.dashAuthentications, the other lists roles from the shared Global.Role,
  * which are mirrored to a JSON file under Global.pathToFile. The constructor rebuilds Global.Role
- * from the roleTypes enum and overwrites that file. Loaded then reloads the roles from the file
+ * from the roleTypes enum and writes that file when there is none yet. Loaded then reloads the roles from the file
  * when the configured folder exists, renumbers them and binds both lists. Adds, edits and deletes
  * change the global collections in place, keep each entry's Index equal to its list position
  * (1-based for authentications, 0-based strings for roles) and rebind ItemsSource through null so
@@ -84,11 +84,14 @@ namespace RenteVik
 
                 #region Role
 
-                // Writes the enum defaults over the role file every time the page is constructed,
-                // with no folder check first; a failure is logged by the catch below and leaves
-                // Global.Role populated in memory.
+                // Writes the enum defaults as the role file when there is none yet, with no folder
+                // check first; a failure is logged by the catch below and leaves Global.Role
+                // populated in memory.
                 string json = JsonConvert.SerializeObject(Global.Role.ToArray(), Formatting.Indented);
-                File.WriteAllText(System.IO.Path.Combine(Global.pathToFile, Global.roleprofilesFilepath), json);
+                if (!File.Exists(System.IO.Path.Combine(Global.pathToFile, Global.roleprofilesFilepath)))
+                {
+                    File.WriteAllText(System.IO.Path.Combine(Global.pathToFile, Global.roleprofilesFilepath), json);
+                }
 
                 #endregion Role
             }
@@ -223,10 +226,11 @@ namespace RenteVik
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                // An exception is not rethrown; the finally block resets the flag and refreshes
-                // the summary on both paths.
+                // An exception is logged, not rethrown; the finally block resets the flag and
+                // refreshes the summary on both paths.
+                Log.WriteExceptionLog("Exception :" + ex.Message);
                 isListviewselectionchanged = false;
                 utilityRepository.Enablesummary();
             }

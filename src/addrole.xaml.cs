@@ -220,7 +220,10 @@ namespace RenteVik
 			{
 				Log.WriteExceptionLog("Exception :" + ex.Message);
 			}
-			utilityRepository.DisableblureffectonMainwindow();
+			if (!e.Cancel)
+			{
+				utilityRepository.DisableblureffectonMainwindow();
+			}
 		}
 
 		private void txtsid_TextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e)
