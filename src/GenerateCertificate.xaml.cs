@@ -511,7 +511,7 @@ namespace RenteVik
         
         private void txtstate_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            if (!Regex.IsMatch(e.Text, "^[a-zA-Z]"))
+            if (!Regex.IsMatch(e.Text, "^[a-zA-Z -]"))
             {
                 e.Handled = true;
             }
@@ -887,7 +887,15 @@ namespace RenteVik
 
         private void GenerateMgmtConsoleCerts(Mgmt_Fields mgmtFields)
         {
-            bool result = CreateMgmtConsoleCerts(mgmtFields, out strBaseCertificatePath);
+            bool result = false;
+            try
+            {
+                result = CreateMgmtConsoleCerts(mgmtFields, out strBaseCertificatePath);
+            }
+            catch (Exception ex)
+            {
+                Log.WriteExceptionLog("Exception :" + ex.Message);
+            }
 
             if (result == true)
             {

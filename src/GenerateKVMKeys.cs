@@ -129,6 +129,7 @@ namespace RenteVik
                         myDeserializedClass.ports.KVMSSHPublicKey = filename+".pub";
                         string converted_MyDeserializedClass_toJSON = JsonConvert.SerializeObject(myDeserializedClass, Formatting.Indented);
                         File.WriteAllText(Path.Combine(Global.fixedFilepath, Global.rootobjectFilepath), converted_MyDeserializedClass_toJSON);
+                        this.isAdded = true;
                     }
                 }
             }
@@ -140,7 +141,6 @@ namespace RenteVik
 
         private async void btngeneratekvmkeys_Click(object sender, RoutedEventArgs e)
         {
-            this.isAdded = true;
             this.gridinputs.Effect = new BlurEffect();
             this.gridinputs.IsEnabled = false;
             this.busyicon.Visibility = Visibility.Visible;
@@ -280,9 +280,8 @@ namespace RenteVik
                     myDeserializedClass.ports.KVMSSHPublicKey = this.txtpublicsshkey.Text;
                     string converted_MyDeserializedClass_toJSON = JsonConvert.SerializeObject(myDeserializedClass, Formatting.Indented);
                     File.WriteAllText(Path.Combine(Global.fixedFilepath, Global.rootobjectFilepath), converted_MyDeserializedClass_toJSON);
-
+                    isGenerated = true;
                 }
-                isGenerated = true;
                 this.Close();
             }
         }

@@ -146,8 +146,6 @@ namespace RenteVik
                 {
                     if (this.ValidateInputs())
                     {
-                        this.isAdded = true;
-                        
                         this.gridinputs.Effect = new BlurEffect();
                         this.gridinputs.IsEnabled = false;
                         this.busyicon.Visibility = Visibility.Visible;
@@ -160,15 +158,14 @@ namespace RenteVik
                             myDeserializedClass.managementConsole.PortNumber = GenerateCertificate.managebilityportNumber;
                             string converted_MyDeserializedClass_toJSON = JsonConvert.SerializeObject(myDeserializedClass, Formatting.Indented);
                             File.WriteAllText(Path.Combine(Global.fixedFilepath, Global.rootobjectFilepath), converted_MyDeserializedClass_toJSON);
-
+                            this.isAdded = true;
+                            this.isGenerated = true;
                         }
-                        this.isGenerated = true;
                         this.Close();
                     }
                 }
                 else
                 {
-                    this.isAdded = true;
                     this.gridinputs.Effect = new BlurEffect();
                     this.gridinputs.IsEnabled = false;
                     this.busyicon.Visibility = Visibility.Visible;
@@ -217,6 +214,7 @@ namespace RenteVik
                             myDeserializedClass.managementConsole.PortNumber = GenerateCertificate.managebilityportNumber;
                             string converted_MyDeserializedClass_toJSON = JsonConvert.SerializeObject(myDeserializedClass, Formatting.Indented);
                             File.WriteAllText(Path.Combine(Global.fixedFilepath, Global.rootobjectFilepath), converted_MyDeserializedClass_toJSON);
+                            this.isAdded = true;
                             this.isGenerated = true;
                         }
                     }

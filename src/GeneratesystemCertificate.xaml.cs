@@ -529,8 +529,8 @@ namespace RenteVik
                     }
 
                     // strDeviceCert and strDeviceKey are only set when both the certificate and
-                    // the key exist; otherwise they keep their previous values, yet the dialog
-                    // still closes with isGenerated true.
+                    // the key exist; otherwise they stay empty and the dialog closes with
+                    // isGenerated false.
                     if (File.Exists(strCertPath) && File.Exists(strOmikeytempPath))
                     {
                         strDeviceCert = Path.Combine(strBaseCertificatePath, "omi.pem");
@@ -549,13 +549,18 @@ namespace RenteVik
 
                     // Close raises Window_Closing, which records the text boxes and toggle states
                     // for the caller.
-                    isGenerated = true;
+                    isGenerated = File.Exists(strDeviceCert) && File.Exists(strDeviceKey);
                     this.Close();
                 }
             }
             catch (Exception ex)
             {
                 Log.WriteExceptionLog("Exception :" + ex.Message);
+                // The inputs are usable again after a failed run.
+                this.gridinputs.Effect = null;
+                this.gridinputs.IsEnabled = true;
+                this.busyicon.Visibility = Visibility.Hidden;
+                this.btngeneratesystemcert.IsEnabled = true;
             }
         }
 

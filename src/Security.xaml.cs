@@ -320,8 +320,12 @@ namespace RenteVik
                 certificate.Owner = Window.GetWindow(this);
                 utilityRepository.EnableblureffectonMainwindow();
                 certificate.ShowDialog();
-                strDeviceKey = certificate.txtdevicekey.Text;
-                strDeviceCertificate = certificate.txtdevicecertificate.Text;
+                // A cancelled dialog keeps the loaded key and certificate.
+                if (certificate.isGenerated)
+                {
+                    strDeviceKey = certificate.txtdevicekey.Text;
+                    strDeviceCertificate = certificate.txtdevicecertificate.Text;
+                }
 
                 if (!strDeviceKey.Equals(string.Empty) && !strDeviceCertificate.Equals(string.Empty) && utilityRepository.GetProfilesJSON(Global.rootobjectFilename, ref json))
                 {
@@ -362,12 +366,16 @@ namespace RenteVik
                 utilityRepository.EnableblureffectonMainwindow();
                 
                 certificate.ShowDialog();
-                strDeviceKey = certificate.strDeviceKey;
-                strDeviceCertificate = certificate.strDeviceCert;
+                // A dialog closed without generating keeps the loaded key and certificate.
+                if (certificate.isGenerated)
+                {
+                    strDeviceKey = certificate.strDeviceKey;
+                    strDeviceCertificate = certificate.strDeviceCert;
+                }
 
                 string strMutualAuthCert = certificate.strMutualAuthCert;
 
-                if (!strDeviceKey.Equals(string.Empty) && !strDeviceCertificate.Equals(string.Empty) && utilityRepository.GetProfilesJSON(Global.rootobjectFilename, ref json))
+                if (certificate.isGenerated && !strDeviceKey.Equals(string.Empty) && !strDeviceCertificate.Equals(string.Empty) && utilityRepository.GetProfilesJSON(Global.rootobjectFilename, ref json))
                 {
 
                     //Parse the JSON

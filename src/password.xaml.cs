@@ -180,10 +180,10 @@ namespace RenteVik
                     fileDialog.InitialDirectory = Global.pathToFile;
                 }
 
-                txtcacertificate.Text = string.Empty;
                 fileDialog.ShowDialog();
                 if (!fileDialog.FileName.Equals(string.Empty))
                 {
+                    txtcacertificate.Text = string.Empty;
                     if (System.IO.Path.GetExtension(fileDialog.FileName).ToLower() == ".pem")
                     {
                         txtcacertificate.Text = System.IO.Path.GetFullPath(fileDialog.FileName);
@@ -248,6 +248,7 @@ namespace RenteVik
             try
             {
                 Microsoft.Win32.FileDialog fileDialog = new Microsoft.Win32.OpenFileDialog();
+                fileDialog.Reset();
                 lastPath = Global.LastWLANPrivatekeyPath;
                 if (!lastPath.Equals(string.Empty))
                 {
@@ -257,8 +258,6 @@ namespace RenteVik
                 {
                     fileDialog.InitialDirectory = Global.pathToFile;
                 }
-
-                fileDialog.Reset();
 
                 fileDialog.Filter = "key files (*.key)|*.key";
                 fileDialog.ShowDialog();
