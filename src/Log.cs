@@ -66,6 +66,14 @@ namespace RenteVik
                     Directory.CreateDirectory(aMDdirectory);
                 }
 
+                // A listener replaced after a failed write is closed and leaves the Trace
+                // listeners, so its file handle is released.
+                if (LogListener != null)
+                {
+                    System.Diagnostics.Trace.Listeners.Remove(LogListener);
+                    LogListener.Close();
+                }
+
                 // Appends to an existing log file, so old entries are kept from one run to the
                 // next.
                 LogListener = new TextWriterTraceListener(System.IO.Path.Combine(aMDdirectory, FileName + ".log"));
@@ -76,9 +84,11 @@ namespace RenteVik
                 // false and the next call tries again.
                 initialiazed = true;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                WriteExceptionLog("Exception :" + ex.Message);
+                // Nothing is logged here: logging would call back into this method and, with no
+                // listener, recurse without end. The callers' writes then fail and are dropped.
+                retVal = false;
             }
 
             return retVal;

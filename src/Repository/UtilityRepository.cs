@@ -370,7 +370,7 @@ namespace RenteVik.Repository
         /// <summary>
         /// Checks every step for final validation, marking each icon with a check or a red alert,
         /// and returns true only when all pass; unlike Checkstepscompleted it never changes which
-        /// items are enabled. On an exception it logs and returns the result reached so far.
+        /// items are enabled. On an exception it logs and returns false.
         /// </summary>
         public bool Validatingsteps()
         {
@@ -404,7 +404,7 @@ namespace RenteVik.Repository
                                 (item as MainWindow).iconconfiguration.Foreground = Brushes.Red;
                                 result = false;
                             }
-                            if (data.PackageName != null)
+                            if (!string.IsNullOrEmpty(data.PackageName))
                             {
                                 (item as MainWindow).iconGeneral.Kind = PackIconKind.CheckboxMarkedCircleOutline;
                                 (item as MainWindow).iconGeneral.Foreground = SystemParameters.WindowGlassBrush;
@@ -494,6 +494,7 @@ namespace RenteVik.Repository
             catch (Exception ex)
             {
                 Log.WriteExceptionLog("Exception :" + ex.Message);
+                result = false;
             }
             return result;
         }

@@ -27,6 +27,11 @@ namespace RenteVik.Utilities
             if (parameter is not string parameterString)
                 return System.Windows.DependencyProperty.UnsetValue;
 
+            // Only the option that becomes checked writes its value; unchecking one leaves the
+            // source alone.
+            if (value is not true)
+                return Binding.DoNothing;
+
             return System.Enum.Parse(targetType, parameterString);
         }
     }

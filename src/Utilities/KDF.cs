@@ -198,6 +198,9 @@ namespace RenteVik.Utilities
             string fullFilePath = Path.Combine(basePath, sFilename);
             if (!File.Exists(fullFilePath))
             {
+                // A missing file still takes its place, as a zero-length entry, because the
+                // reader takes the five entries by position.
+                package += "00000";
                 return false;
             }
 
@@ -252,7 +255,10 @@ namespace RenteVik.Utilities
             string sKeyVar = Crypto.Substring(startLoc, nLen);
             //Update start location
             startLoc += nLen;
-            File.WriteAllText(FileName, sKeyVar);
+            if (nLen > 0)
+            {
+                File.WriteAllText(FileName, sKeyVar);
+            }
             return true;
         }
         #endregion

@@ -55,7 +55,11 @@ namespace RenteVik.Utilities
                     p.StartInfo.CreateNoWindow = true;
                     p.StartInfo.Verb = "runas";
 
+                    // The error stream is read as it comes, so a child that writes much to it does
+                    // not block with the output stream still open.
+                    p.ErrorDataReceived += (sender, e) => { if (e.Data != null) Log.Info("Error: " + e.Data); };
                     p.Start();
+                    p.BeginErrorReadLine();
 
                     while(!p.StandardOutput.EndOfStream)
                     {
@@ -64,6 +68,8 @@ namespace RenteVik.Utilities
     					Log.Info("Response: " + s);
                     }
 
+                    p.WaitForExit();
+                    error = p.ExitCode == 0;
                     p.Close();
                 }
             }

@@ -6,7 +6,7 @@ namespace RenteVik.Utilities
     {    
         public static bool IsValidEmailAddress(string strinput)
         {
-            strinput.Trim();
+            strinput = strinput.Trim();
             if (string.IsNullOrEmpty(strinput))
             {
                 return false;

@@ -44,5 +44,24 @@ namespace RenteVik.Tests
             KDF.DeleteCryptoCertificates();
             Assert.False(Directory.Exists(SecureFile("Data", "CryptoStore")));
         }
+
+        [Fact]
+        public void ACryptoWithAMissingFileReadsBackTheOthersInTheirPlaces()
+        {
+            string folder = SecureFile("CryptoStore", "Crypto2");
+            Directory.CreateDirectory(folder);
+            foreach (string file in AeppFiles[1..])
+            {
+                File.WriteAllText(Path.Combine(folder, file), "content of " + file);
+            }
+            Assert.True(KDF.SaveEncryptedPackage(folder, "Secret#123"));
+
+            Assert.True(KDF.ReadEncryptedPackage("Crypto2", "Secret#123", true));
+            Assert.False(File.Exists(SecureFile("Data", "CryptoStore", "Crypto2", AeppFiles[0])));
+            foreach (string file in AeppFiles[1..])
+            {
+                Assert.Equal("content of " + file, File.ReadAllText(SecureFile("Data", "CryptoStore", "Crypto2", file)));
+            }
+        }
     }
 }

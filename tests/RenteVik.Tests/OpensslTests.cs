@@ -66,6 +66,12 @@ namespace RenteVik.Tests
             Assert.Equal(Load("ca_cert.pem").Subject, Load("my-service_crt.pem").Issuer);
         }
 
+        [Fact]
+        public void AFailingCommandIsReported()
+        {
+            Assert.False(Utils.RunCommands(folder, Openssl, "x509 -in \"missing.pem\""));
+        }
+
         public void Dispose() => Directory.Delete(folder, true);
     }
 }
