@@ -3,7 +3,8 @@
  * InitializeComponent creates every control and attaches its handlers. It stacks the controls into
  * the security and credential panel, the band, channel and cipher panel, and a root panel for the
  * remaining buttons and labels, all inside a vertical ScrollViewer. Window_Loaded and
- * Window_Closing (AddWiFi.5, AddWiFi.6) rely on those controls and handlers already existing.
+ * Window_Closing (AddWiFi.Save.cs, AddWiFi.AdvancedSettings.cs) rely on those controls and
+ * handlers already existing.
  */
 using MaterialDesignThemes.Wpf;
 using System.ComponentModel;
