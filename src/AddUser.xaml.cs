@@ -558,7 +558,7 @@ namespace RenteVik
 
                 // Enum.GetValues returns the values in ascending numeric order, so each combo
                 // position follows the value order, not the declaration order.
-                foreach (var item in ((roleTypes[])Enum.GetValues(typeof(roleTypes))).Cast<roleTypes>().Select(t => new Roletype { Id = (int)t, Name = t.ToString() }))
+                foreach (var item in Enum.GetValues(typeof(roleTypes)).Cast<roleTypes>().Select(t => new Roletype { Id = (int)t, Name = t.ToString() }))
                 {
                     if (item.Name.Contains("_"))
                     {
@@ -885,7 +885,7 @@ namespace RenteVik
         {
             if (windowLoaded)
             {
-                if (!((Utils.GetDashDigestUserCount() < 5 || dashAuth.AuthenticationType == DASHAuthentication.AuthenticationTypes.Digest)))
+                if (!((Utils.GetDashDigestUserCount() < Global.USERS_COUNT || dashAuth.AuthenticationType == DASHAuthentication.AuthenticationTypes.Digest)))
                 {
 #pragma warning disable CA1416 // Validate platform compatibility
                     activedirectoryuser.IsChecked = true;
@@ -1032,7 +1032,7 @@ namespace RenteVik
         {
             if (windowLoaded)
             {
-                bool isFreeDigestUserAvail = (Utils.GetDashDigestUserCount() < 5 || dashAuth.AuthenticationType == DASHAuthentication.AuthenticationTypes.Digest);
+                bool isFreeDigestUserAvail = (Utils.GetDashDigestUserCount() < Global.USERS_COUNT || dashAuth.AuthenticationType == DASHAuthentication.AuthenticationTypes.Digest);
                 bool isFreeADUserAvail = (Utils.GetADUserCount() < 1 || dashAuth.AuthenticationType == DASHAuthentication.AuthenticationTypes.ADDomain);
                 if (!isFreeDigestUserAvail && !isFreeADUserAvail)
                 {

@@ -449,7 +449,7 @@ namespace RenteVik
 					Log.Debug("Loading secuirity types");
 					securitytype_combobox.Items.Clear();
 
-					var securitytype = ((SecuirityTypes[])Enum.GetValues(typeof(SecuirityTypes))).Cast<SecuirityTypes>().Select(t => new Secuitytype { Id = (int)t, Name = t.ToString() });
+					var securitytype = Enum.GetValues(typeof(SecuirityTypes)).Cast<SecuirityTypes>().Select(t => new Secuitytype { Id = (int)t, Name = t.ToString() });
 
 					string wap3sae = SecuirityTypes.WPA3_Enterprise_192bit.ToString(); //WPA3-Enterprise-192bit;
 
@@ -488,7 +488,7 @@ namespace RenteVik
 					Log.Debug("Loading secuirity types");
 					securitytype_combobox.Items.Clear();
 
-					var securitytype = ((SecuirityTypes[])Enum.GetValues(typeof(SecuirityTypes))).Cast<SecuirityTypes>().Select(t => new Secuitytype { Id = (int)t, Name = t.ToString() });
+					var securitytype = Enum.GetValues(typeof(SecuirityTypes)).Cast<SecuirityTypes>().Select(t => new Secuitytype { Id = (int)t, Name = t.ToString() });
 
 					foreach (var item in securitytype)
 					{

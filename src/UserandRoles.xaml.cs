@@ -50,7 +50,7 @@ namespace RenteVik
             {
                 // Pairs every roleTypes member's numeric value (Id) with its member name (Name);
                 // the sequence is lazy and is evaluated by the foreach below.
-                IEnumerable<Roletype> roletype = ((roleTypes[])Enum.GetValues(typeof(roleTypes))).Cast<roleTypes>().Select(t => new Roletype
+                IEnumerable<Roletype> roletype = Enum.GetValues(typeof(roleTypes)).Cast<roleTypes>().Select(t => new Roletype
                 {
                     Id = (int)t,
                     Name = t.ToString()
@@ -122,7 +122,7 @@ namespace RenteVik
             int ADUserCount = Utils.GetADUserCount();
             int CertAuthUserCount = Utils.GetCertAuthUserCount();
 
-            bool isDigestUsersMax = DigestUserCount >= 5;
+            bool isDigestUsersMax = DigestUserCount >= Global.USERS_COUNT;
             bool isADUsersMax = ADUserCount >= 1;
             bool isCertAuthUsersMax = CertAuthUserCount >= 1;            
 
@@ -132,7 +132,7 @@ namespace RenteVik
             if (isDigestUsersMax && isADUsersMax && isCertAuthUsersMax)
             {
                 MessageBox.Show("Maximum number of Authentication schemes reached. No more Authentication schemes can be added.\n" +
-                                $"({5} Digest, 1 Active Directory, 1 Certificate-based)",
+                                $"({Global.USERS_COUNT} Digest, 1 Active Directory, 1 Certificate-based)",
                                 Global.APPNAME, MessageBoxButton.OK, MessageBoxImage.Information);
                 return;
             }
