@@ -406,22 +406,18 @@ namespace RenteVik
                     // The bundled openssl.ini is copied into the working folder and edited there;
                     // the original is left unchanged.
                     string appBaseDir = Path.GetDirectoryName(AppContext.BaseDirectory);
-                    string opensslDir1 = Path.Combine(appBaseDir, "openssl");
-                    string strDefaultopinsslcnfpath = Path.Combine(opensslDir1, "openssl.ini");
-                    string tstrDefaultconfigpath = SEPERATOR + strDefaultopinsslcnfpath + SEPERATOR;
+                    string opensslDir = Path.Combine(appBaseDir, "openssl");
+                    string strDefaultopensslinipath = Path.Combine(opensslDir, "openssl.ini");
                     string strconfigpath = Path.Combine(strBaseCertificatePath, "openssl.ini");
-                    string openssldataopenssl = Path.Combine(strBaseCertificatePath, "openssl.ini");
                     // This quoted copy path is the -config used by GenerateERC and the
                     // device-certificate commands.
-                    opensslinidstpath = SEPERATOR + openssldataopenssl + SEPERATOR;
+                    opensslinidstpath = SEPERATOR + strconfigpath + SEPERATOR;
 
-                    File.Copy(strDefaultopinsslcnfpath, strconfigpath, true);
-
-                    string strIniPath = strconfigpath;
+                    File.Copy(strDefaultopensslinipath, strconfigpath, true);
 
                     // The alt_names section gets DNS.1 = the wildcard domain, DNS.2 = the device
                     // name, and IP.1 = the address when one is entered.
-                    if (File.Exists(Path.Combine(strIniPath)))
+                    if (File.Exists(strconfigpath))
                     {
                         string domain = SanitizeCommonName(txtdomainname.Text, 64);
                         // A domain without "*." gets it added: "example.com" becomes
@@ -591,17 +587,16 @@ namespace RenteVik
                 {
                     opensslpath = Path.Combine(opensslDir, "openssl.exe");
                 }
-                string strDefaultopinsslcnfpath = Path.Combine(opensslDir, "openssl.ini");
-                string tstrDefaultconfigpath = SEPERATOR + strDefaultopinsslcnfpath + SEPERATOR;
+                string strDefaultopensslinipath = Path.Combine(opensslDir, "openssl.ini");
                 string strDefaultopensslcnfpath = Path.Combine(opensslDir, "openssl.cnf");
                 string tstrDefaultopensslcnfpath = SEPERATOR + strDefaultopensslcnfpath + SEPERATOR;
 
                 // The bundled openssl.ini is copied here and opensslinidstpath is pointed at it;
                 // the commands below pass the bundled openssl.cnf to -config and -extfile.
-                string openssldataopenssl = Path.Combine(strBaseCertificatePath, "openssl.ini");
-                opensslinidstpath = SEPERATOR + openssldataopenssl + SEPERATOR;
+                string strconfigpath = Path.Combine(strBaseCertificatePath, "openssl.ini");
+                opensslinidstpath = SEPERATOR + strconfigpath + SEPERATOR;
 
-                File.Copy(strDefaultopinsslcnfpath, openssldataopenssl, true);
+                File.Copy(strDefaultopensslinipath, strconfigpath, true);
 
                 // ca_key.pem and ca_cert.pem are this method's own authority, separate from the
                 // one GenerateERC made.

@@ -35,20 +35,19 @@ namespace RenteVik.Utilities
             return AppContext.BaseDirectory;
         }
 
-        public static Boolean RunCommands(String cd, String item1, String item2)
+        public static Boolean RunCommands(String workingDirectory, String exePath, String arguments)
         {
-            bool ret = false;
-    	    Log.Info("Processing commands, CD: " + cd);
-    	    Log.Info("Exe path: " + item1);
-    	    Log.Info("Arguments: " + item2);
-    	    var error = true;
+    	    Log.Info("Processing commands, CD: " + workingDirectory);
+    	    Log.Info("Exe path: " + exePath);
+    	    Log.Info("Arguments: " + arguments);
+    	    var succeeded = true;
             try
             {
                 using (var p = new Process())
                 {    
-                    p.StartInfo.FileName = item1;
-                    p.StartInfo.WorkingDirectory = cd;
-                    p.StartInfo.Arguments = item2;
+                    p.StartInfo.FileName = exePath;
+                    p.StartInfo.WorkingDirectory = workingDirectory;
+                    p.StartInfo.Arguments = arguments;
                     p.StartInfo.UseShellExecute = false;
                     p.StartInfo.RedirectStandardOutput = true;
                     p.StartInfo.RedirectStandardError = true;
@@ -69,17 +68,16 @@ namespace RenteVik.Utilities
                     }
 
                     p.WaitForExit();
-                    error = p.ExitCode == 0;
+                    succeeded = p.ExitCode == 0;
                     p.Close();
                 }
             }
             catch (Exception exception)
             {
-                error = false;
+                succeeded = false;
                 Log.WriteExceptionLog("Exception :" + exception.Message);
             }
-            ret = error;
-            return ret;
+            return succeeded;
         }
 
         public enum StringValidationReturnTypes
