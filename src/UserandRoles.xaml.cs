@@ -138,7 +138,7 @@ namespace RenteVik
             }
 
             AuthenticationTypes authenticationTypes;
-            authenticationTypes = !isDigestUsersMax ? AuthenticationTypes.Digest : !isADUsersMax ? AuthenticationTypes.ADDomain : authenticationTypes = AuthenticationTypes.DASHCertificate;
+            authenticationTypes = !isDigestUsersMax ? AuthenticationTypes.Digest : !isADUsersMax ? AuthenticationTypes.ADDomain : AuthenticationTypes.DASHCertificate;
 
             // A fresh entry goes to the dialog with index -1; its fields are read back only if the
             // dialog returns true, and nothing is added on cancel.

@@ -682,18 +682,18 @@ namespace RenteVik.Repository
         public void ShowHTMLHelpTopic(HelpIdDefines TopicID, string anchor)
         {
             string browserpath = GetSystemDefaultBrowser();
-            string HTMlFIleName = "";
+            string htmlFileName = "";
             if (TopicID == HelpIdDefines.BID_settings)
             {
-                HTMlFIleName = "Manage_Clients_from_APC.html";
+                htmlFileName = "Manage_Clients_from_APC.html";
             }
             else
             {
-                HTMlFIleName = "Manage_Clients_from_APC.html";
+                htmlFileName = "Manage_Clients_from_APC.html";
             }
-            if (!string.IsNullOrEmpty(HTMlFIleName))
+            if (!string.IsNullOrEmpty(htmlFileName))
             {
-                LaunchURLWithAnchor(anchor, browserpath, HTMlFIleName);
+                LaunchURLWithAnchor(anchor, browserpath, htmlFileName);
             }
         }
 
