@@ -709,7 +709,7 @@ namespace RenteVik
             this.alertDestination = new List<Alertdestination>(); 
             // Default fingerprint string for a new profile. A value in the JSON overwrites it, and
             // the default remains when the JSON omits the field.
-            this.networkdetails.DHCPFingerPrint = "AIM-T";
+            this.networkdetails.DHCPFingerPrint = Global.DEFAULT_DHCP_FINGERPRINT;
         }
 
         [System.Runtime.Serialization.DataMember()]       

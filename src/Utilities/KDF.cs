@@ -185,11 +185,11 @@ namespace RenteVik.Utilities
         static private string GetCryptoKeysInBytes(in string cryptoPath)
         {
             string sRet = string.Empty;
-            AddContentsFromFile(cryptoPath, "AEPPDecryptKey.pem", ref sRet);
-            AddContentsFromFile(cryptoPath, "AEPPRootCertificate.crt", ref sRet);
-            AddContentsFromFile(cryptoPath, "AEPPSignatureCertificate.crt", ref sRet);
-            AddContentsFromFile(cryptoPath, "AEPPSignatureKey.pem", ref sRet);
-            AddContentsFromFile(cryptoPath, "AEPPEncryptKey.pem", ref sRet);
+            AddContentsFromFile(cryptoPath, Global.AEPPCertificates.AEPPENCRYPTPRIVATEKEYNAME, ref sRet);
+            AddContentsFromFile(cryptoPath, Global.AEPPCertificates.AEPPERC, ref sRet);
+            AddContentsFromFile(cryptoPath, Global.AEPPCertificates.AEPPSIGNATURECRTNAME, ref sRet);
+            AddContentsFromFile(cryptoPath, Global.AEPPCertificates.AEPPSIGNATUREKEYNAME, ref sRet);
+            AddContentsFromFile(cryptoPath, Global.AEPPCertificates.AEPPENCRYPTPUBLICKEYNAME, ref sRet);
             return sRet;
         }
 
@@ -226,19 +226,19 @@ namespace RenteVik.Utilities
 
             int nStartIndex = 0;
             //Write Decrypt Key to file
-            string DecryptKeyVar = Path.Combine(saveLocation, "AEPPDecryptKey.pem");
+            string DecryptKeyVar = Path.Combine(saveLocation, Global.AEPPCertificates.AEPPENCRYPTPRIVATEKEYNAME);
             SaveKeyToFile(ref crypto, ref nStartIndex, DecryptKeyVar);
             //Write Root Cert to file
-            string RootCertVar = Path.Combine(saveLocation, "AEPPRootCertificate.crt");
+            string RootCertVar = Path.Combine(saveLocation, Global.AEPPCertificates.AEPPERC);
             SaveKeyToFile(ref crypto, ref nStartIndex, RootCertVar);
             //Write Sign Cert to file
-            string SignCertVar = Path.Combine(saveLocation, "AEPPSignatureCertificate.crt");
+            string SignCertVar = Path.Combine(saveLocation, Global.AEPPCertificates.AEPPSIGNATURECRTNAME);
             SaveKeyToFile(ref crypto, ref nStartIndex, SignCertVar);
             //Write Sign Key to file
-            string SignKeyVar = Path.Combine(saveLocation, "AEPPSignatureKey.pem");
+            string SignKeyVar = Path.Combine(saveLocation, Global.AEPPCertificates.AEPPSIGNATUREKEYNAME);
             SaveKeyToFile(ref crypto, ref nStartIndex, SignKeyVar);
             //Write Crypt Key to file
-            string CryptKeyVar = Path.Combine(saveLocation, "AEPPEncryptKey.pem");
+            string CryptKeyVar = Path.Combine(saveLocation, Global.AEPPCertificates.AEPPENCRYPTPUBLICKEYNAME);
             SaveKeyToFile(ref crypto, ref nStartIndex, CryptKeyVar);
             return true;
         }

@@ -32,8 +32,8 @@ namespace RenteVik.Utilities
 
             using (XmlWriter writer = XmlWriter.Create(m_strFileName, xws))
             {
-                writer.WriteStartElement("DASHPROVISIONSETTINGS");
-                    writer.WriteStartElement("MANAGEMENTTARGET");
+                writer.WriteStartElement(Global.XMLTagConstants.DASHProvisionSettings);
+                    writer.WriteStartElement(Global.XMLTagConstants.ManagementTarget);
                         WriteGlobalSettings(writer, pData.ports);
                         WriteUsersDetails(writer, pData);
                         WriteADDetails(writer);
@@ -45,10 +45,10 @@ namespace RenteVik.Utilities
         
         private void WriteGlobalSettings(XmlWriter writer, Ports ports)
         {
-            writer.WriteStartElement("GLOBAL");
+            writer.WriteStartElement(Global.XMLTagConstants.Global);
                 if (m_bBroadcomTarget)
                 {
-                    writer.WriteElementString("ENABLEDASHTARGET", "true");
+                    writer.WriteElementString(Global.XMLTagConstants.EnableDASHTarget, "true");
                 }
                 WriteHTTPTags(writer,ports);
                 WriteHTTPTags(writer,ports,false);
@@ -63,31 +63,31 @@ namespace RenteVik.Utilities
 
             if (!HTTPS)
             {
-                HTTPTypeName = "HTTP";
+                HTTPTypeName = Global.XMLTagConstants.ProtocolType_HTTP;
                 HTTPPorts = ports.httpPortNumber.ToString();
                 HTTPEnable = ports.enableHTTP.ToString().ToLower();
             }
             else
             {
-                HTTPTypeName = "HTTPS";
+                HTTPTypeName = Global.XMLTagConstants.ProtocolType_HTTPS;
                 HTTPPorts = ports.httpsPortNumber.ToString();
             }
     
             //Write HTTP Settings
             writer.WriteStartElement(HTTPTypeName);
-                writer.WriteElementString("ENABLESUPPORT", HTTPEnable);
-                writer.WriteElementString("TCPIPPORT", HTTPPorts);
+                writer.WriteElementString(Global.XMLTagConstants.EnableSupport, HTTPEnable);
+                writer.WriteElementString(Global.XMLTagConstants.TCPIPPort, HTTPPorts);
             if (m_bBroadcomTarget)
             {
-                writer.WriteElementString("HTTPREALM",  "Broadcom Management Service");
+                writer.WriteElementString(Global.XMLTagConstants.Broadcom_HTTPRealm,  Global.XMLTagConstants.Broadcom_ManagementService);
                 if(HTTPS)
                 {
-                    WriteHTTPSCertificates(writer,"DASHCA.cer", true);
-                    WriteHTTPSCertificates(writer,"DASHCA.cer", false);
+                    WriteHTTPSCertificates(writer,Global.XMLTagConstants.Broadcom_CertFileName, true);
+                    WriteHTTPSCertificates(writer,Global.XMLTagConstants.Broadcom_CertFileName, false);
                 }
                 else
                 {
-                    writer.WriteElementString("LIMITTODISCOVERY", ports.limitToDiscovery.ToString().ToLower());
+                    writer.WriteElementString(Global.XMLTagConstants.Broadcom_LimitDiscovery, ports.limitToDiscovery.ToString().ToLower());
                 }
             }
             writer.WriteEndElement();
@@ -98,31 +98,31 @@ namespace RenteVik.Utilities
             string CertificateTag = string.Empty;
             if (bPrivateCert)
             {
-                CertificateTag = "HTTPSTARGETTOCONSOLE";
+                CertificateTag = Global.XMLTagConstants.HTTPSTargetToConsole;
             }
             else
             {
-                CertificateTag = "HTTPSCONSOLETOTARGET";
+                CertificateTag = Global.XMLTagConstants.HTTPSConsoleToTarget;
             }
 
             writer.WriteStartElement(CertificateTag);
-            writer.WriteElementString("CERTIFICATEPATH", certPath);
+            writer.WriteElementString(Global.XMLTagConstants.CertificatePath, certPath);
             writer.WriteEndElement();
         }
     
         private void WriteUsersDetails(XmlWriter writer, ProvisioningData pData)
         {
-            writer.WriteStartElement("USERS");
+            writer.WriteStartElement(Global.XMLTagConstants.DASHUsers);
                 foreach (DASHAuthentication user in Global.provisioningData.dashAuthentications)
                 {
                     if (user.AuthenticationType == DASHAuthentication.AuthenticationTypes.Digest)
                     {
-                        writer.WriteStartElement("USER");
-                        writer.WriteElementString("USERID", user.digestUser!.DASHUsername);
-                        writer.WriteElementString("PASSWORD", user.digestUser!.Password);
+                        writer.WriteStartElement(Global.XMLTagConstants.DASHUser);
+                        writer.WriteElementString(Global.XMLTagConstants.DASHUserID, user.digestUser!.DASHUsername);
+                        writer.WriteElementString(Global.XMLTagConstants.DASHPassword, user.digestUser!.Password);
                         if (m_bBroadcomTarget)
                         {
-                            writer.WriteElementString("ORGANIZATION", pData.Companyname);
+                            writer.WriteElementString(Global.XMLTagConstants.DASHOrganization, pData.Companyname);
                         }
 
                         var enableUserStr = "true";
@@ -131,7 +131,7 @@ namespace RenteVik.Utilities
                             enableUserStr = "false";
                         }
 
-                        writer.WriteElementString("ENABLE", enableUserStr);
+                        writer.WriteElementString(Global.XMLTagConstants.DASHUserEnable, enableUserStr);
                         WriteRolesDetails(writer, System.Enum.GetName(typeof(roleTypes), user.digestUser!.RoleID)!);
                         writer.WriteEndElement();
                     }
@@ -141,8 +141,8 @@ namespace RenteVik.Utilities
 
         private void WriteRolesDetails(XmlWriter writer, string rolename)
         {
-            writer.WriteStartElement("ROLES");
-            writer.WriteElementString("ROLE", rolename + " Role");
+            writer.WriteStartElement(Global.XMLTagConstants.DASHRoles);
+            writer.WriteElementString(Global.XMLTagConstants.DASHRole, rolename + " Role");
             writer.WriteEndElement();
         }
 
@@ -152,10 +152,10 @@ namespace RenteVik.Utilities
             {
                 if (user.AuthenticationType == DASHAuthentication.AuthenticationTypes.ADDomain)
                 {
-                    writer.WriteStartElement("ACTIVEDIRECTORY");
-                        writer.WriteElementString("ENABLESUPPORT", "true");
-                        writer.WriteElementString("ACTIVEDIRECTORY_SPNACCOUNT", user.adDetails.UserPN);
-                        writer.WriteElementString("SPNACCOUNT_PASSWORD", user.adDetails.ServicePwd);
+                    writer.WriteStartElement(Global.XMLTagConstants.DASHAD);
+                        writer.WriteElementString(Global.XMLTagConstants.EnableSupport, "true");
+                        writer.WriteElementString(Global.XMLTagConstants.DASHAD_SPNAccount, user.adDetails.UserPN);
+                        writer.WriteElementString(Global.XMLTagConstants.DASHAD_SPNPassword, user.adDetails.ServicePwd);
                         WriteADGroupsDetails(writer, user.adDetails.SID);
                     writer.WriteEndElement();
                     return;
@@ -165,16 +165,16 @@ namespace RenteVik.Utilities
 
         private void WriteADGroupsDetails(XmlWriter writer, string objectSID)
         {
-            writer.WriteStartElement("ACTIVEDIRECTORY_GROUPS");
+            writer.WriteStartElement(Global.XMLTagConstants.DASHAD_ADGroups);
                 WriteADGroupDetails(writer, objectSID);
             writer.WriteEndElement();
         }
 
         private void WriteADGroupDetails(XmlWriter writer, string objectSID)
         {
-            writer.WriteStartElement("ACTIVEDIRECTORY_GROUP");
-                writer.WriteElementString("GROUPNAME", "DASH Admins");
-                writer.WriteElementString("OBJECTSID", objectSID);
+            writer.WriteStartElement(Global.XMLTagConstants.DASHAD_ADGroup);
+                writer.WriteElementString(Global.XMLTagConstants.DASHAD_ADGroupName, "DASH Admins");
+                writer.WriteElementString(Global.XMLTagConstants.DASHAD_ADObjectSID, objectSID);
                 WriteRolesDetails(writer, "Administrator");
             writer.WriteEndElement();
         }
